@@ -1,0 +1,59 @@
+using UnityEngine;
+
+public class An94SoundController : GunSoundController {
+	
+	public AudioClip Shoot;
+	private AudioSource audio;
+	
+	public AudioClip clipin;
+	public AudioClip clipout;
+	public AudioClip boltpull;
+	
+	void Awake(){
+		audio=gameObject.AddComponent("AudioSource") as AudioSource;
+		audio.loop=false;
+		audio.playOnAwake=false;
+		audio.clip=Shoot;
+		audio.volume=1.0f;
+	}
+	
+	void Update () {
+		
+	}
+	
+	public void ShootSound(){
+		if(!GameR.bSound){
+			return;
+		}
+		audio.clip=Shoot;
+		audio.Play();
+	}
+	
+	public void ClipSound(){
+		
+		if(!GameR.bSound){
+			return;
+		}
+		
+		audio.clip=clipout;
+		audio.Play();
+		
+		Invoke("ClipInSound",0.9f);
+	}
+	
+	public void ClipInSound(){
+		if(!GameR.bSound){
+			return;
+		}
+		audio.clip=clipin;
+		audio.Play();
+	}
+	
+	public void BoltpullSound(){
+		if(!GameR.bSound){
+			return;
+		}
+		audio.clip=boltpull;
+		audio.Play();
+	}
+}

@@ -1,0 +1,97 @@
+using UnityEngine;
+
+public class Mg3SoundController : GunSoundController {
+
+	public AudioClip Shoot;
+	private AudioSource audio;
+
+	public AudioClip clipin;
+	public AudioClip clipin2;
+	public AudioClip clipin3;
+	public AudioClip clipout;
+
+	public AudioClip boltpull;
+
+	void Awake () {
+		audio = gameObject.AddComponent("AudioSource") as AudioSource;
+		audio.loop = false;
+		audio.playOnAwake = false;
+		audio.clip = Shoot;
+		audio.volume = 1;
+	}
+
+	void Update () {
+	}
+	
+	public override void ShootSound()
+	{
+        
+        if(!GameR.bSound)
+        {
+            return;
+        }
+
+		
+		audio.clip = Shoot;
+		audio.Play();
+	}
+
+    public override void ClipSound()
+    {
+         
+        if(!GameR.bSound)
+        {
+            return;
+        }
+        
+        audio.clip = clipout;
+        audio.Play();
+        Invoke("ClipInSound",1.0f);
+    }
+    public void ClipInSound()
+    {
+        
+        if(!GameR.bSound)
+        {
+            return;
+        }
+
+        audio.clip = clipin;
+        audio.Play();
+        Invoke("ClipInSound2",1.2f);
+    }
+    public void ClipInSound2()
+    {
+        
+        if(!GameR.bSound)
+        {
+            return;
+        }
+
+        audio.clip = clipin2;
+        audio.Play();
+        Invoke("ClipInSound3",1.5f);
+    }
+    public void ClipInSound3()
+    {
+
+        if(!GameR.bSound)
+        {
+            return;
+        }
+       
+        audio.clip = clipin3;
+        audio.Play();
+    }
+    public override void BoltpullSound()
+    {
+        
+        if(!GameR.bSound)
+        {
+            return;
+        }
+
+        audio.clip = boltpull;
+        audio.Play();
+    }
+}
