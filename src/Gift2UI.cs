@@ -121,7 +121,7 @@ public class Gift2UI : MonoBehaviour
         ShowMessage.msg.showMsg(GameStringR.getGift2Success);
         ShowGiftUI(false);
 
-        Common.commonScript.UpdateCommon();
+        CommonUI.commonUIScript.UpdateCommon();
 
         if (preState == GameState.PRE)
         {

@@ -125,7 +125,7 @@ public class GiftUI : MonoBehaviour
         ShowMessage.msg.showMsg(GameStringR.getGift3Success);
         ShowGiftUI(false);
 
-        Common.commonScript.UpdateCommon();
+        CommonUI.commonUIScript.UpdateCommon();
 
         if (preState == GameState.PRE)
         {

@@ -104,7 +104,7 @@ public class NewPGiftUI : MonoBehaviour {
 
         if (Application.loadedLevel == 0)
         {
-            Common.commonScript.UpdateCommon();
+            CommonUI.commonUIScript.UpdateCommon();
         }
         else 
         {

@@ -23,7 +23,7 @@ void Update () {
 
 }
 
-public void ShootSound()
+public override void ShootSound()
 {
 
 if(!GameR.bSound)
@@ -35,7 +35,7 @@ audio.clip = Shoot;
 audio.Play();
 }
 
-public void ClipSound()
+public override void ClipSound()
 {
 
 if(!GameR.bSound)
@@ -73,7 +73,7 @@ audio.clip = clipin2;
 audio.Play();
 }
 
-public void BoltpullSound()
+public override void BoltpullSound()
 {
 
 if(!GameR.bSound)

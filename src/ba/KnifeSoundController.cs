@@ -14,7 +14,7 @@ void Awake () {
 		audio.clip = shootEmpty;
 		audio.volume = 1;
 	}
-	public void ShootSound()
+	public override void ShootSound()
 	{
         
         if(!GameR.bSound)
@@ -38,7 +38,7 @@ void Awake () {
         audio.Play();
     }
 
-    public void BoltpullSound()
+    public override void BoltpullSound()
     {
         
         if(!GameR.bSound)

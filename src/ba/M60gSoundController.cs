@@ -23,7 +23,7 @@ public class M60gSoundController : GunSoundController {
 	void Update () {
 	}
 	
-	public void ShootSound()
+	public override void ShootSound()
 	{
         
         if(!GameR.bSound)
@@ -36,7 +36,7 @@ public class M60gSoundController : GunSoundController {
 		audio.Play();
 	}
 
-	public void ClipSound()
+	public override void ClipSound()
 	{
         
         if(!GameR.bSound)
@@ -102,7 +102,7 @@ public class M60gSoundController : GunSoundController {
 		audio.Play();
 	}
 	
-	public void BoltpullSound()
+	public override void BoltpullSound()
 	{
         
         if(!GameR.bSound)

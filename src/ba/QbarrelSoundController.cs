@@ -22,7 +22,7 @@ public class QbarrelSoundController : GunSoundController {
 	
 	}
 	
-	public void ShootSound()
+	public override void ShootSound()
 	{
         
         if(!GameR.bSound)
@@ -35,7 +35,7 @@ public class QbarrelSoundController : GunSoundController {
 		audio.Play();
 	}
 
-	public void ClipSound()
+	public override void ClipSound()
 	{
         
         if(!GameR.bSound)
@@ -76,7 +76,7 @@ public class QbarrelSoundController : GunSoundController {
 		audio.Play();
 	}
 	
-	public void BoltpullSound()
+	public override void BoltpullSound()
 	{
         
         if(!GameR.bSound)

@@ -21,7 +21,7 @@ public class Spas12ex2SoundController : GunSoundController {
 	void Update () {
 	}
 	
-	public void ShootSound()
+	public override void ShootSound()
 	{
         
         if(!GameR.bSound)
@@ -36,7 +36,7 @@ public class Spas12ex2SoundController : GunSoundController {
         Invoke("BoltpullSound",0.5f);
 	}
     
-	public void ClipSound()
+	public override void ClipSound()
 	{
         
         if(!GameR.bSound)
@@ -73,7 +73,7 @@ public class Spas12ex2SoundController : GunSoundController {
 		audio.clip = clipin;
 		audio.Play();
 	}
-	public void BoltpullSound()
+	public override void BoltpullSound()
 	{
         
         if(!GameR.bSound)

@@ -92,7 +92,7 @@ public class Gold : MonoBehaviour
 	public void getCoinsRet()
 	{
 		if (Application.loadedLevel == 0) {
-			Common.commonScript.UpdateCommon ();
+			CommonUI.commonUIScript.UpdateCommon ();
 		} else {
 			PlayUI.playUIScript.updatePlayData ();
 		}

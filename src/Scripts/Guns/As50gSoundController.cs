@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class As50gSoundController : MonoBehaviour {
+public class As50gSoundController : GunSoundController {
 	
 	public AudioClip Shoot;
 	private AudioSource audio;
@@ -21,7 +21,7 @@ public class As50gSoundController : MonoBehaviour {
 		
 	}
 	
-	public void ShootSound(){
+	public override void ShootSound(){
 		if(!GameR.bSound){
 			return;
 		}
@@ -29,7 +29,7 @@ public class As50gSoundController : MonoBehaviour {
 		audio.Play();
 	}
 	
-	public void ClipSound(){
+	public override void ClipSound(){
 		
 		if(!GameR.bSound){
 			return;
@@ -49,7 +49,7 @@ public class As50gSoundController : MonoBehaviour {
 		audio.Play();
 	}
 	
-	public void BoltpullSound(){
+	public override void BoltpullSound(){
 		if(!GameR.bSound){
 			return;
 		}

@@ -214,7 +214,7 @@ public class OverUI : MonoBehaviour {
 		}
 	}
 
-	private void EnableBtn(){
+	private void ShowCBtn(){
 		btnEnable = true;
 	}
 	

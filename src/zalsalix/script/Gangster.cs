@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class Gangster : RoleI
+public class Gangster : RoleImp
 
 {	
 	
@@ -64,7 +64,7 @@ public class Gangster : RoleI
 	private int iStand;
 	void LateUpdate()
 	{
-		if(GameR.gameState==GameState.PLAY)
+		if(GameR.gameState==GameState.GAMEPLAY)
 		{				
 			if(bStartFighting&&gGameState==GGameState.Safe)
 			{

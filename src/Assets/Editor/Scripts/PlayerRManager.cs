@@ -218,7 +218,7 @@ public class PlayerRManager : MonoBehaviour
 		// 更新动画
 		UpdateAnim ();
 
-		if(GameR.gameState != GameState.GameStart)
+		if(GameR.gameState != GameState.GAMEPLAY)
 			return;
 
 		if (bJump) {

@@ -16,6 +16,7 @@ public enum RoleState
     FindingEggObj,
     FightingDestroyObj,
     FightingEggObj,
+    None,
 }
 
 public enum RoleAnim
@@ -88,7 +89,7 @@ public class RoleImp : MonoBehaviour
     public Transform headObj;
 
     private static string playerTag = null;
-    private static string towardTag = null;
+    protected static string towardTag = null;
 
     private Callback<int> rewardCoinsCB;
 
@@ -512,7 +513,7 @@ public class RoleImp : MonoBehaviour
         return Vector3.Distance(pos1, pos2);
     }
 
-    public void ChangeRoleState(RoleState rs)
+    public virtual void ChangeRoleState(RoleState rs)
     {
         preRoleState = roleState;
         roleState = rs;

@@ -75,7 +75,7 @@ public class CommonUI : MonoBehaviour {
 			ModeUI.modeUIScript.ShowMode(true);	    //显示模式界面 
 			
 		}else if(btnname.Equals("CoinsBtn")){//购买金币        
-			ShopCoinsUI.shopCoinsUIScript.ShowShopCoins();//显示金币商店界面
+			Gold.goldScript.ShowGold(true);//显示金币商店界面
 		}else if(btnname.Equals("LiBao")){//购买礼包   
 			GiftUI.giftUIScript.ShowGiftUI(true);
 		} 

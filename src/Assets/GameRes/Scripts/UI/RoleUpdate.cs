@@ -68,7 +68,7 @@ public class RoleUpdate : MonoBehaviour {
 			needCoins.text = ""+(int)(perLevelNeedCoins*(1-defenseSlider.value));
 			preTime = Time.time;
 			GameR.gameSoundRes.PlayUpgrading();
-			Common.commonScript.UpdateCommon();
+			CommonUI.commonUIScript.UpdateCommon();
 		}
 	}
 	
@@ -113,7 +113,7 @@ public class RoleUpdate : MonoBehaviour {
 				}else{
 					GameR.gameState = preSta;
 				}
-				Common.commonScript.UpdateCommon();
+				CommonUI.commonUIScript.UpdateCommon();
 			}
 			break;
 		default:

@@ -19,7 +19,7 @@ public class GameSoundManagerPlay : MonoBehaviour{
 
 	// Update is called once per frame
 	void Update () {
-		if(GameR.gameState!=GAMESTATE.IN_GAME_PLAY) {
+		if(GameR.gameState!=GameState.GAMEPLAY) {
 			if(!GameR.bSound) {
 					if(gameAudio.isPlaying) {
 						gameAudio.Stop();

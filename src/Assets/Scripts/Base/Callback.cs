@@ -1,0 +1,4 @@
+using UnityEngine;
+
+public delegate void CallbackNoRet<T>(T t);
+public delegate T Callback<T>();

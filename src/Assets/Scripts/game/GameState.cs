@@ -1,0 +1,35 @@
+using UnityEngine;
+
+//游戏状态(界面) AmiSlider只在GAMEPLAY(0)时响应
+public enum GameState {
+	GAMEPLAY,
+	MODE,
+	PRE,
+	CODE,
+	GIFT,
+	GIFT2,
+	NEWPGIFT,
+	MAIN,
+	GOLD,
+	KEFU,
+	RANK,
+	SET,
+	ROLE,
+	UPDATE,
+	RECOMMANDEQUIPED,
+	WEAPON,
+	EQUIP,
+	SHOP2,
+	Attribute,
+	MAP,
+	LEVEL,
+	LEVELSELECT,
+	EXCHANGE,
+	QAICOUNTSETTING,
+	PROGRESS,
+	PAUSE,
+	QGAMEOVER,
+	WPTJ,
+	UPGRADEDEFENSE,
+	UPGRADETJ
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum TypeGun
+{
+	All,
+	GUN,
+	SNIPE,
+	ITEM
+}

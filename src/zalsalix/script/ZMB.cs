@@ -1,0 +1,7 @@
+using UnityEngine;
+
+//僵尸类型
+public enum ZMB {
+	Zombie,
+	Boss
+}
