@@ -25,8 +25,18 @@ static class Menu
 			Scene.Screen<AttributeUI>();
 			Scene.Screen<UpgradeUI>();
 			Scene.Screen<RecommandEquiped>();
-			Scene.Screen<MapUI>();
-			Scene.Screen<LevelUI>();
+			MapUI maps = Scene.Screen<MapUI>();
+			maps.unLockDesc.transform.parent = Scene.Child<Transform>(maps.mapUI.transform, "UnLockBg");
+			LevelUI levels = Scene.Screen<LevelUI>();
+			levels.mapSprite.parent = levels.uiGrid.transform;
+			for (int j = 1; j <= 7; j++)
+			{
+				Transform level = Scene.Child<Transform>(levels.mapSprite, "Level" + j);
+				Scene.Child<UILabel>(level, "LevelNum");
+				Scene.Button("LevelSprite", levels, "LevelBtnResponse", level).AddComponent<UISprite>();
+				Transform trough = Scene.Child<Transform>(level, "StarTrough");
+				foreach (string star in new[] { "StarLeft", "StarMid", "StarRight" }) Scene.Child<UISprite>(trough, star);
+			}
 			Scene.Screen<LevelInfoUI>();
 			Scene.Screen<UpgradeTjUI>();
 			Scene.Screen<ProgressUI>();

@@ -49,7 +49,7 @@ public class MapUI : MonoBehaviour {
 			}
 			
 		}else if(btnName.Equals("UnlockAllMaps")){//解锁地图
-			U3dCallAndroid.openPay(""+PAYITEM.biggift,gameObject,"ShowMapSelf");
+			U3dCallAndroid.openPay(""+PAYITEM.biggift,gameObject,"UnlockAllMapsRet");
 			
 		}else if(btnName.Equals("BackBtn")){
 			mapUI.SetActive(false);//隐藏地图界面    
@@ -57,6 +57,11 @@ public class MapUI : MonoBehaviour {
 		}
 		
 		
+	}
+	
+	public void UnlockAllMapsRet(){//支付成功: 解锁全部地图
+		GameR.mapManager.UnlockAllMaps();
+		ShowMapSelf();
 	}
 	
 	public void StartGame(){//开始组成战役    
