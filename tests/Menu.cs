@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 // The "UI" scene: every menu screen, its fields filled as Scene.Screen fills them, plus the children the screens
@@ -46,5 +47,48 @@ static class Menu
 			Scene.Screen<Gold>();
 			if (extra != null) extra();
 		});
+	}
+
+	// The screen as the scene holds it: the gun template in its grid, the figures, a bar per prop (Bar<i>).
+	public static Pre Pre()
+	{
+		GameObject o = new GameObject("Pre");
+		PreSliderChange psc = o.AddComponent<PreSliderChange>();
+		Pre pre = o.AddComponent<Pre>();
+		pre.psc = psc;
+		pre.gunType = TypeGun.ITEM; // the scene's value, so that the first ShowPre lays out all the guns
+		Scene.Fill(pre);
+		Scene.Fill(psc);
+		Scene.Screen<GameEfResR>();
+		foreach (Transform p in pre.props) { Scene.Child<UISprite>(p, "item"); Scene.Child<Transform>(p, "Plus"); }
+		Transform g = psc.gunItem;
+		g.parent = Scene.Child<Transform>(o.transform, "Grid");
+		g.gameObject.AddComponent<UISprite>();
+		Scene.Child<UISprite>(g, "Gun");
+		Scene.Child<UILabel>(g, "LabelName");
+		Scene.Child<Transform>(g, "Unlock");
+		Transform star = Scene.Child<Transform>(g, "Star");
+		for (int i = 0; i < 5; i++)
+		{
+			Scene.Child<Transform>(star, "Star" + (i + 1));
+			psc.natureNum.Add(Scene.Child<UISlider>(o.transform, "Nature" + i));
+			Scene.Child<UILabel>(psc.natureNum[i].transform, "Value");
+			psc.stars.Add(Scene.Child<Transform>(o.transform, "Star" + i).gameObject);
+			if (i < 3) pre.titlesF.Add(Scene.Child<Transform>(o.transform, "TitleF" + i).gameObject);
+			if (i < 3) pre.titlesT.Add(Scene.Child<Transform>(o.transform, "TitleT" + i).gameObject);
+		}
+		Scene.Child<UILabel>(psc.buyButton.transform, "Label");
+		Scene.Child<UILabel>(psc.updateButton.transform, "Label");
+		foreach (List<UITweener> list in new[] { pre.tweenGre, pre.tweenCloth, pre.tweenGloves, pre.tweenMedical, pre.tweenDecoy })
+			for (int i = 0; i < 3; i++)
+			{
+				Transform bar = Scene.Child<TweenPosition>(pre.item.transform, "Bar" + i).transform;
+				list.Add(bar.GetComponent<UITweener>());
+				foreach (string l in new[] { "Count", "Desc", "Name" }) Scene.Child<UILabel>(bar, l);
+				Scene.Child<UILabel>(Scene.Button("BuyBottom", pre, "PreResponse", bar).transform, "price");
+				Scene.Child<UISprite>(Scene.Child<Transform>(bar, "ItemBottom"), "item");
+				Scene.Button("GouBottom", pre, "PreResponse", bar);
+			}
+		return pre;
 	}
 }
