@@ -264,7 +264,8 @@ namespace UnityEngine
 			object o = typeof(FieldType) == typeof(AndroidJavaObject) ? new AndroidJavaObject() : null;
 			return (FieldType)o;
 		}
-		public void Call(string methodName, params object[] args) { }
+		public static string lastCall; // what the game last asked of Android, for the tests playing the Java side
+		public void Call(string methodName, params object[] args) { lastCall = methodName + " " + string.Join(" ", args); }
 		public ReturnType Call<ReturnType>(string methodName, params object[] args) { return default(ReturnType); }
 	}
 
