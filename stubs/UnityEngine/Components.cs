@@ -145,7 +145,7 @@ namespace UnityEngine
 		}
 	}
 
-	// Moves its transform straight toward the destination at its speed each frame.
+	// Moves its transform straight toward the destination at its speed each frame, turned the way it goes.
 	public class NavMeshAgent : Behaviour
 	{
 		public float speed = 3.5f;
@@ -158,7 +158,11 @@ namespace UnityEngine
 		public float remainingDistance { get { return Vector3.Distance(transform.position, target); } }
 		void Update()
 		{
-			if (!stopped) transform.position = Vector3.MoveTowards(transform.position, target, speed * Time.deltaTime);
+			if (stopped) return;
+			Vector3 way = target - transform.position;
+			way.y = 0;
+			if (way.sqrMagnitude > 1e-6f) transform.rotation = Quaternion.LookRotation(way);
+			transform.position = Vector3.MoveTowards(transform.position, target, speed * Time.deltaTime);
 		}
 	}
 
