@@ -141,6 +141,7 @@ static class Battle
 		r.headObj = At(g.transform, "Eye", 0, 1.7f, 0.5f);
 		if (r is Gangster)
 		{
+			r.roleState = RoleState.None; // the prefab's value: a new gangster chooses to idle or walk
 			g.AddComponent<Animator>();
 			g.AddComponent<QGangsterSoundController>();
 		}

@@ -147,7 +147,8 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
-			foreach (GameObject g in objects.ToArray()) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
+			inFrame = false;
+			foreach (GameObject g in objects.ToArray()) if (g.transform.parent == null) DoDestroy(g);
 			objects.Clear(); toWake.Clear(); toDestroy.Clear(); routines.Clear(); invokes.Clear(); loads.Clear(); scenes.Clear();
 			pendingLevel = null; inFrame = building = false;
 			Time.time = Time.deltaTime = 0; Time.frameCount = 0;
@@ -438,6 +439,12 @@ namespace UnityEngine
 			{
 				IList n = (IList)Activator.CreateInstance(v.GetType());
 				foreach (object x in (IList)v) n.Add(Remap(x, map));
+				return n;
+			}
+			if (v is IDictionary) // an engine part's own table (an Animator's parameters and states): each clone has its own
+			{
+				IDictionary n = (IDictionary)Activator.CreateInstance(v.GetType());
+				foreach (DictionaryEntry e in (IDictionary)v) n.Add(e.Key, Remap(e.Value, map));
 				return n;
 			}
 			return v;
