@@ -347,6 +347,7 @@ public class PlayerScript : MonoBehaviour {
                 DamageEnemy(5);
                 PlayFireEffect();
                 ani.Shoot(animator.GetFloat("Idle"));
+                bulletLabel.text = bullet.ToString();
             }
             else
             {
