@@ -63,7 +63,7 @@ public class BattleTests
 		Game.Begin();
 		Battle.Load(level);
 		string waves = "";
-		while (!GameR.gameManager.bGameOver)
+		for (int guard = 0; !GameR.gameManager.bGameOver && guard < 50; guard++)
 		{
 			RoleImp[] wave = Battle.Wave<RoleImp>();
 			string kind = string.Concat(wave.Select(r => r is Gangster ? "G" : ((Zombie)r).zmb == ZMB.Boss ? "B" : "Z").Distinct());

@@ -16,6 +16,7 @@ static class Game
 	{
 		Host.Reset();
 		GameR.gameState = GameState.MODE;
+		PlayUI.gStartCoolTime = -100; // a cool-down kept from the last test's clock, which starts again at 0
 		UsePrefs(null);
 		Managers();
 	}

@@ -32,7 +32,8 @@ public class GangsterTests
 		Assert.All(w.Where(g => g.gGameState != GGameState.Fight), g => Assert.Equal(GGameState.Hide, g.gGameState));
 
 		// a fresh wave, all shot dead at once but an idle one: facing the player, it fights him
-		do w = Wave(); while (w.All(g => g.roleState != RoleState.Idle));
+		int tries = 0;
+		do w = Wave(); while (w.All(g => g.roleState != RoleState.Idle) && ++tries < 100);
 		Gangster f = w.First(g => g.roleState == RoleState.Idle);
 		foreach (Gangster g in w.Where(g => g != f)) Battle.Kill(g);
 		PlayerR player = PlayerRManager.player;

@@ -95,7 +95,7 @@ public class ZombieTests
 
 		Game.Begin();
 		Battle.Load(6);
-		while (Zs.Length == 0 || Zs[0].zmb != ZMB.Boss)
+		for (int guard = 0; (Zs.Length == 0 || Zs[0].zmb != ZMB.Boss) && guard < 50; guard++)
 		{
 			foreach (Zombie z in Zs) Battle.Kill(z);
 			Scene.Frames(3.1f);

@@ -16,8 +16,9 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width { get { return 800; } }
-		public static int height { get { return 480; } }
+		public static int width { get; private set; } = 800;
+		public static int height { get; private set; } = 480;
+		public static void SetResolution(int width, int height, bool fullscreen) { Screen.width = width; Screen.height = height; }
 	}
 
 	public class Material : Object { }

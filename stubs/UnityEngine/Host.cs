@@ -153,6 +153,7 @@ namespace UnityEngine
 			pendingLevel = null; inFrame = building = false;
 			Time.time = Time.deltaTime = 0; Time.frameCount = 0;
 			Application.loadedLevel = 0; Application.loadedLevelName = null;
+			Screen.SetResolution(800, 480, true);
 		}
 
 		// --- the engine's inside ---

@@ -851,6 +851,7 @@ public class PlayerRManager : MonoBehaviour
 				PlayUI.gStartCoolTime = Time.time;
 				
 				Invoke("ThrowBomb", 1);
+				Invoke("EnableShoot", 1);
 
 				enableShoot = false;
 

@@ -1,0 +1,124 @@
+using UnityEngine;
+using Xunit;
+
+// The battle's recommended weapon and pause screens, opened from the play bar.
+public class PauseTests
+{
+	static PlayerR P { get { return PlayerRManager.player; } }
+
+	// Level 2 with the two screens; the recommended weapon is 22, the only one of the first list not owned.
+	static void Load()
+	{
+		Game.Begin();
+		foreach (int i in WeaponRecommend.WR1) GameR.weaponManager.GetWeapon(i).setActive(i != 22, false);
+		Battle.Load(2, () =>
+		{
+			Scene.Screen<TJWpUI>();
+			PauseUI pause = Scene.Screen<PauseUI>();
+			pause.tween = Scene.Child<TweenPosition>(pause.transform, "tween");
+			Scene.Screen<ProgressUI>();
+		});
+	}
+
+	static void Click(string name, MonoBehaviour screen, string handler)
+	{
+		Scene.Click(Scene.Button(name, screen, handler));
+	}
+
+	static TJWpUI OpenRecommended()
+	{
+		Click("RecommandWP", PlayUI.playUIScript, "PlayBtnResponse");
+		return TJWpUI.tJWpUIScript;
+	}
+
+	[Fact]
+	public void TheRecommendedWeaponShowsItsNameSpriteAndPriceAndUnlockBuysItWithCoinsAndSwitchesToIt()
+	{
+		Load();
+		WeaponR w = GameR.weaponManager.GetWeapon(22);
+		P.setCoins(w.price + 7);
+		TJWpUI ui = OpenRecommended();
+		Assert.True(ui.tJWpUI.activeSelf);
+		Assert.Equal(GameState.WPTJ, GameR.gameState);
+		Assert.Equal(w.name, ui.gunName.text);
+		Assert.Equal(w.spriteName, ui.gunSprite.spriteName);
+		Assert.Equal(w.price + GameStringR.coins, ui.price.text);
+
+		Click("Unlock", ui, "TJWpBtnResponse");
+		Host.Frame(Scene.Step);
+		Assert.True(w.active);
+		Assert.Equal(7, P.coins);
+		Assert.Equal(22, P.curSelectedGun);
+		Assert.Equal("Weapon22 (Clone)", GameObject.FindGameObjectWithTag("Player").name);
+		Assert.False(ui.tJWpUI.activeSelf);
+		Assert.Equal(GameState.GAMEPLAY, GameR.gameState);
+	}
+
+	[Fact]
+	public void WithoutCoinsUnlockGrantsNothingAndOKReturnsToPlay()
+	{
+		Load();
+		P.setCoins(0);
+		int gun = P.curSelectedGun;
+		TJWpUI ui = OpenRecommended();
+		Click("Unlock", ui, "TJWpBtnResponse");
+		Assert.False(GameR.weaponManager.GetWeapon(22).active);
+		Assert.Equal(gun, P.curSelectedGun);
+		Assert.Equal(GameStringR.noCoins, ShowMessage.msg.msgLabel.text);
+		Assert.True(ui.tJWpUI.activeSelf);
+
+		Click("OK", ui, "TJWpBtnResponse");
+		Assert.False(ui.tJWpUI.activeSelf);
+		Assert.True(PlayUI.playUIScript.playUI.activeSelf);
+		Assert.Equal(GameState.GAMEPLAY, GameR.gameState);
+	}
+
+	[Fact]
+	public void TheSecondListIsRecommendedOnceTheFirstIsOwnedAndNothingOnceAllAre()
+	{
+		Game.Begin();
+		foreach (int i in WeaponRecommend.WR1) GameR.weaponManager.GetWeapon(i).setActive(true, false);
+		Assert.Contains(WeaponRecommend.getRecommendWeaponIndex(), WeaponRecommend.WR2);
+		foreach (int i in WeaponRecommend.WR2) GameR.weaponManager.GetWeapon(i).setActive(true, false);
+		Assert.Equal(-1, WeaponRecommend.getRecommendWeaponIndex());
+	}
+
+	[Fact]
+	public void PauseSwitchesSoundAndContinueSavesTheSensitivityAndResumes()
+	{
+		Load();
+		Click("Pause", PlayUI.playUIScript, "PlayBtnResponse");
+		PauseUI p = PauseUI.pauseUIScript;
+		Assert.True(p.qPause.activeSelf);
+		Assert.Equal(GameState.PAUSE, GameR.gameState);
+
+		Click("MusicBottom", p, "PauseBtnResponse");
+		Assert.False(GameR.bSound);
+		Click("MusicBottom", p, "PauseBtnResponse");
+		Assert.True(GameR.bSound);
+
+		p.sensitivity.value = 0.5f;
+		Click("ContinueButton", p, "PauseBtnResponse");
+		Assert.False(p.qPause.activeSelf);
+		Assert.Equal(GameState.GAMEPLAY, GameR.gameState);
+		Assert.True(PlayUI.playUIScript.playUI.activeSelf);
+		Assert.Equal(0.6f, PreviewLabs.PlayerPrefs.GetFloat(GameR.sensitivityStr, 0), 3);
+	}
+
+	[Fact]
+	public void QuitClearsTheBattleAndLoadsTheMenuScene()
+	{
+		Load();
+		Host.AddScene("UI", 0, () => { });
+		int yd = GameR.gameManager.ydcount;
+		Click("Pause", PlayUI.playUIScript, "PlayBtnResponse");
+		Click("QuitButton", PauseUI.pauseUIScript, "PauseBtnResponse");
+		Host.Frame(Scene.Step);
+		Assert.Equal(yd + 1, GameR.gameManager.ydcount);
+		Assert.Empty(GameObject.FindGameObjectsWithTag("MAP"));
+		Assert.Empty(GameObject.FindGameObjectsWithTag("Gangsters"));
+		Assert.Equal("map2", Application.loadedLevelName);
+		Scene.Frames(1);
+		Assert.Equal("UI", Application.loadedLevelName);
+	}
+}
