@@ -10,15 +10,10 @@ public class MapLevelTests
 		typeof(MapUI).GetField("mapIndex", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 1);
 	}
 
-	static void Click(string name, MonoBehaviour screen, string handler)
-	{
-		Scene.Click(Scene.Button(name, screen, handler));
-	}
-
 	// The common bar's BeginButtom, which walks recommended equipment → maps → level list → level info.
 	static void Begin()
 	{
-		Click("BeginButtom", CommonUI.commonUIScript, "CommonBtnResponse");
+		Scene.Click("BeginButtom", CommonUI.commonUIScript, "CommonBtnResponse");
 	}
 
 	static Transform Level(int level)
@@ -60,14 +55,14 @@ public class MapLevelTests
 		Assert.False(maps.unlockOneMap.activeSelf);
 		Assert.True(maps.unlockAllMap.activeSelf);
 
-		Click("3Map", maps, "MapBtnResponse");
+		Scene.Click("3Map", maps, "MapBtnResponse");
 		Scene.Frames(2);
 		Assert.Equal("map3", maps.map.spriteName);
 		Assert.True(lockBox.activeSelf);
 		Assert.Equal("僵尸模式过20关自动解锁该场景", maps.unLockDesc.text);
 		Assert.True(maps.unlockOneMap.activeSelf);
 
-		Click("UnlockAllMaps", maps, "MapBtnResponse");
+		Scene.Click("UnlockAllMaps", maps, "MapBtnResponse");
 		Scene.Frames(1);
 		Assert.False(GameR.mapManager.GetMapByIndex(2).active);
 		Assert.True(maps.unlockOneMap.activeSelf);
@@ -81,7 +76,7 @@ public class MapLevelTests
 		Assert.False(maps.unlockAllMap.activeSelf);
 		Assert.Equal(3, GameR.mapManager.curMapIndex);
 
-		Click("BackBtn", maps, "MapBtnResponse");
+		Scene.Click("BackBtn", maps, "MapBtnResponse");
 		Assert.False(maps.mapUI.activeSelf);
 		Assert.True(RecommandEquiped.recommandEquipedScript.recommandEquipedObj.activeSelf);
 		Assert.Equal(GameState.RECOMMANDEQUIPED, GameR.gameState);
@@ -107,14 +102,14 @@ public class MapLevelTests
 		Scene.Frames(2);
 		Assert.False(maps.unlockAllMap.activeSelf);
 
-		Click("2Map", maps, "MapBtnResponse");
-		Click("4Map", maps, "MapBtnResponse");
+		Scene.Click("2Map", maps, "MapBtnResponse");
+		Scene.Click("4Map", maps, "MapBtnResponse");
 		Scene.Frames(2);
 		Assert.Equal("map2", maps.map.spriteName);
 		Assert.False(maps.unlockOneMap.activeSelf);
 		Assert.Equal(2, GameR.mapManager.curMapIndex);
 
-		Click("3Map", maps, "MapBtnResponse");
+		Scene.Click("3Map", maps, "MapBtnResponse");
 		Scene.Frames(2);
 		Assert.Equal("map3", maps.map.spriteName);
 		Assert.True(maps.unlockOneMap.activeSelf);
@@ -167,7 +162,7 @@ public class MapLevelTests
 		Assert.Equal(GameState.LEVELSELECT, GameR.gameState);
 		Assert.Equal("中东战场", LevelInfoUI.levelInfoUIScript.title.text);
 
-		Click("BackSprite", levels, "LevelBtnResponse");
+		Scene.Click("BackSprite", levels, "LevelBtnResponse");
 		Assert.False(levels.levelUI.activeSelf);
 		Assert.True(MapUI.mapScript.mapUI.activeSelf);
 		Assert.Equal(GameState.MAP, GameR.gameState);
@@ -211,13 +206,13 @@ public class MapLevelTests
 		Assert.Equal("击杀终极Boss:2(个)", info.task3.text);
 		Assert.Equal("现代都市", info.title.text);
 
-		Click("Close", info, "LevelSelectedBtnResponse");
+		Scene.Click("Close", info, "LevelSelectedBtnResponse");
 		Assert.False(info.levelSelectedUI.activeSelf);
 		Assert.True(LevelUI.levelUIScript.levelUI.activeSelf);
 		Assert.Equal(GameState.LEVEL, GameR.gameState);
 
 		ClickLevel(12);
-		Click("Start", info, "LevelSelectedBtnResponse");
+		Scene.Click("Start", info, "LevelSelectedBtnResponse");
 		Assert.False(info.levelSelectedUI.activeSelf);
 		Assert.True(UpgradeTjUI.upgradeTjUIScript.upgradeTjUI.activeSelf);
 		Assert.Equal(GameState.UPGRADETJ, GameR.gameState);

@@ -11,11 +11,6 @@ public class MenuTests
 		return ModeUI.modeUIScript;
 	}
 
-	static void Click(string name, MonoBehaviour screen, string handler)
-	{
-		Scene.Click(Scene.Button(name, screen, handler));
-	}
-
 	[Fact]
 	public void TheModeScreenPicksAModeAndBeginsOnTheWeaponPage()
 	{
@@ -26,12 +21,12 @@ public class MenuTests
 		Assert.True(mode.modeUI.activeSelf);
 		Assert.True(mode.selecteds[(int)GameMode.ZombieMode].activeSelf);
 
-		Click("elitebtn", mode, "ModeBtnResponse");
+		Scene.Click("elitebtn", mode, "ModeBtnResponse");
 		Assert.Equal(GameMode.EliteMode, GameR.modeManager.curMode);
 		Assert.True(mode.selecteds[(int)GameMode.EliteMode].activeSelf);
 		Assert.False(mode.selecteds[(int)GameMode.ZombieMode].activeSelf);
 
-		Click("BeginButtom", mode, "ModeBtnResponse");
+		Scene.Click("BeginButtom", mode, "ModeBtnResponse");
 		Assert.False(mode.modeUI.activeSelf);
 		Assert.Equal(GameState.GIFT, GameR.gameState);
 		Assert.True(WeaponUI.weaponUIScript.weaponObj.activeSelf);
@@ -45,10 +40,10 @@ public class MenuTests
 	{
 		ModeUI.bGift = false;
 		ModeUI mode = Mode();
-		Click("zombiebtn", mode, "ModeBtnResponse");
+		Scene.Click("zombiebtn", mode, "ModeBtnResponse");
 		Assert.Equal(GameMode.ZombieMode, GameR.modeManager.curMode);
 		Assert.True(mode.selecteds[(int)GameMode.ZombieMode].activeSelf);
-		Click("BeginButtom", mode, "ModeBtnResponse");
+		Scene.Click("BeginButtom", mode, "ModeBtnResponse");
 		Assert.Equal(GameState.WEAPON, GameR.gameState);
 		Assert.False(GiftUI.giftUIScript.giftUI.activeSelf);
 
@@ -64,21 +59,21 @@ public class MenuTests
 		ModeUI mode = Mode();
 		GCountAndAiUI set = GCountAndAiUI.gCountAndAiUI;
 		GameState before = GameR.gameState;
-		Click("competivebtn", mode, "ModeBtnResponse");
+		Scene.Click("competivebtn", mode, "ModeBtnResponse");
 		Assert.Equal(GameMode.CompetitiveMode, GameR.modeManager.curMode);
 		Assert.True(mode.selecteds[(int)GameMode.CompetitiveMode].activeSelf);
 		Assert.True(set.settingGCAIUI.activeSelf);
 		Assert.Equal(GameState.QAICOUNTSETTING, GameR.gameState);
 		Assert.Equal("2", set.eCount.text);
 
-		Click("Reduce", set, "ResponseShowQAiCountSettingBtn");
+		Scene.Click("Reduce", set, "ResponseShowQAiCountSettingBtn");
 		Assert.Equal("2", set.eCount.text);
-		Click("Add", set, "ResponseShowQAiCountSettingBtn");
-		Click("Add", set, "ResponseShowQAiCountSettingBtn");
-		Click("Reduce", set, "ResponseShowQAiCountSettingBtn");
+		Scene.Click("Add", set, "ResponseShowQAiCountSettingBtn");
+		Scene.Click("Add", set, "ResponseShowQAiCountSettingBtn");
+		Scene.Click("Reduce", set, "ResponseShowQAiCountSettingBtn");
 		Assert.Equal("3", set.eCount.text);
 		set.eAiSlider.value = 0.5f;
-		Click("OK", set, "ResponseShowQAiCountSettingBtn");
+		Scene.Click("OK", set, "ResponseShowQAiCountSettingBtn");
 		Assert.Equal(3, GameR.modeManager.GetEnemyCount());
 		Assert.Equal(50, GameR.modeManager.GetEnemeyAI());
 		Assert.False(set.settingGCAIUI.activeSelf);
@@ -92,10 +87,10 @@ public class MenuTests
 		ModeUI.bGift = false;
 		ModeUI mode = Mode();
 		GCountAndAiUI set = GCountAndAiUI.gCountAndAiUI;
-		Click("competivebtn", mode, "ModeBtnResponse");
-		Click("Add", set, "ResponseShowQAiCountSettingBtn");
+		Scene.Click("competivebtn", mode, "ModeBtnResponse");
+		Scene.Click("Add", set, "ResponseShowQAiCountSettingBtn");
 		set.eAiSlider.value = 0.8f;
-		Click("Start", set, "ResponseShowQAiCountSettingBtn");
+		Scene.Click("Start", set, "ResponseShowQAiCountSettingBtn");
 		Assert.Equal(3, GameR.modeManager.GetEnemyCount());
 		Assert.Equal(80, GameR.modeManager.GetEnemeyAI());
 		Assert.False(set.settingGCAIUI.activeSelf);
@@ -118,13 +113,13 @@ public class MenuTests
 		Assert.Equal("僵尸模式", common.mode.text);
 		Assert.Equal("zombie 1", common.modeSprite.spriteName);
 
-		Click("CoinsBtn", common, "CommonBtnResponse");
+		Scene.Click("CoinsBtn", common, "CommonBtnResponse");
 		Assert.True(Gold.goldScript.goldObj.gameObject.activeSelf);
 		Assert.Equal(GameState.GOLD, GameR.gameState);
-		Click("LiBao", common, "CommonBtnResponse");
+		Scene.Click("LiBao", common, "CommonBtnResponse");
 		Assert.True(GiftUI.giftUIScript.giftUI.activeSelf);
 		Assert.Equal(GameState.GIFT, GameR.gameState);
-		Click("NewPLiBao", common, "CommonBtnResponse");
+		Scene.Click("NewPLiBao", common, "CommonBtnResponse");
 		Assert.True(NewPGiftUI.newpGiftUIScript.newpGiftUI.activeSelf);
 		Assert.Equal(GameState.NEWPGIFT, GameR.gameState);
 	}
@@ -135,18 +130,18 @@ public class MenuTests
 		ModeUI mode = Mode();
 		CommonUI common = CommonUI.commonUIScript;
 		AESWComm.aeswComm.ShowAESWComm(true);
-		Click("SwitchMode", common, "CommonBtnResponse");
+		Scene.Click("SwitchMode", common, "CommonBtnResponse");
 		Assert.False(WeaponUI.weaponUIScript.weaponObj.activeSelf);
 		Assert.True(mode.modeUI.activeSelf);
 		Assert.Equal(GameState.MODE, GameR.gameState);
 
 		RecommandEquiped.recommandEquipedScript.ShowRecommandEquiped(true);
-		Click("SwitchMode", common, "CommonBtnResponse");
+		Scene.Click("SwitchMode", common, "CommonBtnResponse");
 		Assert.False(RecommandEquiped.recommandEquipedScript.recommandEquipedObj.activeSelf);
 		Assert.Equal(GameState.MODE, GameR.gameState);
 
 		MapUI.mapScript.ShowMap(true);
-		Click("SwitchMode", common, "CommonBtnResponse");
+		Scene.Click("SwitchMode", common, "CommonBtnResponse");
 		Assert.False(MapUI.mapScript.mapUI.activeSelf);
 		Assert.Equal(GameState.MODE, GameR.gameState);
 	}
@@ -159,25 +154,25 @@ public class MenuTests
 		GameR.modeManager.SetZombieModeLevel(5);
 		Menu.Load();
 		CommonUI common = CommonUI.commonUIScript;
-		Click("BeginButtom", ModeUI.modeUIScript, "ModeBtnResponse");
-		Click("BeginButtom", common, "CommonBtnResponse");
+		Scene.Click("BeginButtom", ModeUI.modeUIScript, "ModeBtnResponse");
+		Scene.Click("BeginButtom", common, "CommonBtnResponse");
 		Assert.False(AESWComm.aeswComm.aeswCommObj.activeSelf);
 		Assert.False(WeaponUI.weaponUIScript.weaponObj.activeSelf);
 		Assert.True(RecommandEquiped.recommandEquipedScript.recommandEquipedObj.activeSelf);
 		Assert.Equal(GameState.RECOMMANDEQUIPED, GameR.gameState);
 
-		Click("BeginButtom", common, "CommonBtnResponse");
+		Scene.Click("BeginButtom", common, "CommonBtnResponse");
 		Assert.False(RecommandEquiped.recommandEquipedScript.recommandEquipedObj.activeSelf);
 		Assert.True(MapUI.mapScript.mapUI.activeSelf);
 		Assert.Equal(GameState.MAP, GameR.gameState);
 
-		Click("BeginButtom", common, "CommonBtnResponse");
+		Scene.Click("BeginButtom", common, "CommonBtnResponse");
 		Assert.False(MapUI.mapScript.mapUI.activeSelf);
 		Assert.True(LevelUI.levelUIScript.levelUI.activeSelf);
 		Assert.Equal(GameState.LEVEL, GameR.gameState);
 
 		Assert.Equal(1, BFAndZombieModeManager.curSelectLevel);
-		Click("BeginButtom", common, "CommonBtnResponse");
+		Scene.Click("BeginButtom", common, "CommonBtnResponse");
 		Assert.Equal(5, BFAndZombieModeManager.curSelectLevel);
 		Assert.True(LevelInfoUI.levelInfoUIScript.levelSelectedUI.activeSelf);
 		Assert.Equal(GameState.LEVELSELECT, GameR.gameState);
@@ -188,10 +183,10 @@ public class MenuTests
 	{
 		ModeUI.bGift = false;
 		ModeUI mode = Mode();
-		Click("elitebtn", mode, "ModeBtnResponse");
-		Click("BeginButtom", mode, "ModeBtnResponse");
+		Scene.Click("elitebtn", mode, "ModeBtnResponse");
+		Scene.Click("BeginButtom", mode, "ModeBtnResponse");
 		MapUI.mapScript.ShowMap(true);
-		Click("BeginButtom", CommonUI.commonUIScript, "CommonBtnResponse");
+		Scene.Click("BeginButtom", CommonUI.commonUIScript, "CommonBtnResponse");
 		Assert.True(MapUI.mapScript.mapUI.activeSelf);
 		Assert.True(UpgradeTjUI.upgradeTjUIScript.upgradeTjUI.activeSelf);
 		Assert.Equal(GameState.UPGRADETJ, GameR.gameState);
@@ -203,19 +198,19 @@ public class MenuTests
 		Mode();
 		AESWComm tabs = AESWComm.aeswComm;
 		tabs.ShowAESWComm(true);
-		Click("3Nature", tabs, "AESWCommResponse");
+		Scene.Click("3Nature", tabs, "AESWCommResponse");
 		Assert.True(AttributeUI.attributeUIScript.attributeObj.activeSelf);
 		Assert.False(WeaponUI.weaponUIScript.weaponObj.activeSelf);
 		Assert.Equal(GameState.Attribute, GameR.gameState);
-		Click("1Equip", tabs, "AESWCommResponse");
+		Scene.Click("1Equip", tabs, "AESWCommResponse");
 		Assert.True(EquipUI.equipUIScript.equipObj.activeSelf);
 		Assert.False(AttributeUI.attributeUIScript.attributeObj.activeSelf);
 		Assert.Equal(GameState.EQUIP, GameR.gameState);
-		Click("2Shop", tabs, "AESWCommResponse");
+		Scene.Click("2Shop", tabs, "AESWCommResponse");
 		Assert.True(ShopUI.shopUIScript.shopObj.activeSelf);
 		Assert.False(EquipUI.equipUIScript.equipObj.activeSelf);
 		Assert.Equal(GameState.SHOP2, GameR.gameState);
-		Click("0Weapon", tabs, "AESWCommResponse");
+		Scene.Click("0Weapon", tabs, "AESWCommResponse");
 		Assert.True(WeaponUI.weaponUIScript.weaponObj.activeSelf);
 		Assert.False(ShopUI.shopUIScript.shopObj.activeSelf);
 		Assert.Equal(GameState.WEAPON, GameR.gameState);

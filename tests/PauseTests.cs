@@ -20,14 +20,9 @@ public class PauseTests
 		});
 	}
 
-	static void Click(string name, MonoBehaviour screen, string handler)
-	{
-		Scene.Click(Scene.Button(name, screen, handler));
-	}
-
 	static TJWpUI OpenRecommended()
 	{
-		Click("RecommandWP", PlayUI.playUIScript, "PlayBtnResponse");
+		Scene.Click("RecommandWP", PlayUI.playUIScript, "PlayBtnResponse");
 		return TJWpUI.tJWpUIScript;
 	}
 
@@ -44,7 +39,7 @@ public class PauseTests
 		Assert.Equal(w.spriteName, ui.gunSprite.spriteName);
 		Assert.Equal(w.price + GameStringR.coins, ui.price.text);
 
-		Click("Unlock", ui, "TJWpBtnResponse");
+		Scene.Click("Unlock", ui, "TJWpBtnResponse");
 		Host.Frame(Scene.Step);
 		Assert.True(w.active);
 		Assert.Equal(7, P.coins);
@@ -61,13 +56,13 @@ public class PauseTests
 		P.setCoins(0);
 		int gun = P.curSelectedGun;
 		TJWpUI ui = OpenRecommended();
-		Click("Unlock", ui, "TJWpBtnResponse");
+		Scene.Click("Unlock", ui, "TJWpBtnResponse");
 		Assert.False(GameR.weaponManager.GetWeapon(22).active);
 		Assert.Equal(gun, P.curSelectedGun);
 		Assert.Equal(GameStringR.noCoins, ShowMessage.msg.msgLabel.text);
 		Assert.True(ui.tJWpUI.activeSelf);
 
-		Click("OK", ui, "TJWpBtnResponse");
+		Scene.Click("OK", ui, "TJWpBtnResponse");
 		Assert.False(ui.tJWpUI.activeSelf);
 		Assert.True(PlayUI.playUIScript.playUI.activeSelf);
 		Assert.Equal(GameState.GAMEPLAY, GameR.gameState);
@@ -87,18 +82,18 @@ public class PauseTests
 	public void PauseSwitchesSoundAndContinueSavesTheSensitivityAndResumes()
 	{
 		Load();
-		Click("Pause", PlayUI.playUIScript, "PlayBtnResponse");
+		Scene.Click("Pause", PlayUI.playUIScript, "PlayBtnResponse");
 		PauseUI p = PauseUI.pauseUIScript;
 		Assert.True(p.qPause.activeSelf);
 		Assert.Equal(GameState.PAUSE, GameR.gameState);
 
-		Click("MusicBottom", p, "PauseBtnResponse");
+		Scene.Click("MusicBottom", p, "PauseBtnResponse");
 		Assert.False(GameR.bSound);
-		Click("MusicBottom", p, "PauseBtnResponse");
+		Scene.Click("MusicBottom", p, "PauseBtnResponse");
 		Assert.True(GameR.bSound);
 
 		p.sensitivity.value = 0.5f;
-		Click("ContinueButton", p, "PauseBtnResponse");
+		Scene.Click("ContinueButton", p, "PauseBtnResponse");
 		Assert.False(p.qPause.activeSelf);
 		Assert.Equal(GameState.GAMEPLAY, GameR.gameState);
 		Assert.True(PlayUI.playUIScript.playUI.activeSelf);
@@ -111,8 +106,8 @@ public class PauseTests
 		Load();
 		Host.AddScene("UI", 0, () => { });
 		int yd = GameR.gameManager.ydcount;
-		Click("Pause", PlayUI.playUIScript, "PlayBtnResponse");
-		Click("QuitButton", PauseUI.pauseUIScript, "PauseBtnResponse");
+		Scene.Click("Pause", PlayUI.playUIScript, "PlayBtnResponse");
+		Scene.Click("QuitButton", PauseUI.pauseUIScript, "PauseBtnResponse");
 		Host.Frame(Scene.Step);
 		Assert.Equal(yd + 1, GameR.gameManager.ydcount);
 		Assert.Empty(GameObject.FindGameObjectsWithTag("MAP"));

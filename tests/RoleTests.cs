@@ -18,11 +18,6 @@ public class RoleTests
 		return Role.roleScript;
 	}
 
-	static void Click(string name, MonoBehaviour screen, string handler)
-	{
-		Scene.Click(Scene.Button(name, screen, handler));
-	}
-
 	// Holds the upgrade button for some frames.
 	static void Hold(int frames)
 	{
@@ -77,7 +72,7 @@ public class RoleTests
 		Role role = Open();
 		RoleUpdate up = RoleUpdate.updateScript;
 		PlayerRManager.player.setCoins(1000);
-		Click("Plus", role, "RoleResponse");
+		Scene.Click("Plus", role, "RoleResponse");
 		Assert.True(up.updateObj.gameObject.activeSelf);
 		Assert.True(Cover.coverScript.coverObj.gameObject.activeSelf);
 		Assert.Equal(GameState.UPDATE, GameR.gameState);
@@ -100,7 +95,7 @@ public class RoleTests
 		Assert.Equal("490", up.needCoins.text);
 		Assert.Equal("升级到2级还需要490金币", up.upgradeToStillNeed.text);
 
-		Click("XSprite", up, "RoleUpdateResponse");
+		Scene.Click("XSprite", up, "RoleUpdateResponse");
 		Assert.False(up.updateObj.gameObject.activeSelf);
 		Assert.False(Cover.coverScript.coverObj.gameObject.activeSelf);
 		Assert.Equal(GameState.ROLE, GameR.gameState);
@@ -117,7 +112,7 @@ public class RoleTests
 	{
 		Role role = Open();
 		PlayerRManager.player.setCoins(10);
-		Click("Plus", role, "RoleResponse");
+		Scene.Click("Plus", role, "RoleResponse");
 		Hold(15);
 		Assert.Equal(10, PlayerRManager.player.coins);
 		Assert.Equal(0f, RoleUpdate.updateScript.defenseSlider.value);
@@ -135,7 +130,7 @@ public class RoleTests
 		foreach (string b in new[] { "InsteadMain", "InsteadSub" })
 		{
 			role.ShowRole(true);
-			Click(b, role, "RoleResponse");
+			Scene.Click(b, role, "RoleResponse");
 			Assert.False(role.roleObj.gameObject.activeSelf);
 			Assert.True(pre.preObj.gameObject.activeSelf);
 			Assert.Equal(GameState.PRE, GameR.gameState);
@@ -147,7 +142,7 @@ public class RoleTests
 		for (int i = 0; i < 5; i++)
 		{
 			role.ShowRole(true);
-			Click("Item" + (i + 1), role, "RoleResponse");
+			Scene.Click("Item" + (i + 1), role, "RoleResponse");
 			Assert.False(role.roleObj.gameObject.activeSelf);
 			Assert.True(pre.item.activeSelf);
 			Assert.False(pre.gun.activeSelf);

@@ -98,4 +98,10 @@ static class Scene
 		button.SendMessage("OnPress", false);
 		button.SendMessage("OnClick");
 	}
+
+	// A tap on a button of that name wired to the screen's handler.
+	public static void Click(string name, MonoBehaviour screen, string handler)
+	{
+		Click(Button(name, screen, handler));
+	}
 }

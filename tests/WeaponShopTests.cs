@@ -20,8 +20,6 @@ public class WeaponShopTests
 		return page;
 	}
 
-	static void Click(string name, MonoBehaviour screen, string handler) { Scene.Click(Scene.Button(name, screen, handler)); }
-
 	static string Message() { return ShowMessage.msg.msgObj.activeSelf ? ShowMessage.msg.msgLabel.text : null; }
 
 	[Fact]
@@ -29,7 +27,7 @@ public class WeaponShopTests
 	{
 		WeaponUI page = Weapons(20000);
 		Assert.Equal(25, page.wpParent.childCount);
-		Click("4Snipe", page, "WeaponBtnResponse");
+		Scene.Click("4Snipe", page, "WeaponBtnResponse");
 		Host.Frame(Scene.Step);
 		int[] list = WeaponManagerR.wpSniperIndex;
 		Assert.Equal(list.Length, page.wpParent.childCount);
@@ -45,7 +43,7 @@ public class WeaponShopTests
 			new[] { page.wpName.text, page.damage.text, page.fRate.text, page.reload.text, page.clipCapacity.text, page.clipSize.text, page.unlockPrice.text });
 		Assert.False(wp.active || page.equipBtn.activeSelf || page.equip.activeSelf);
 
-		Click("UnLockGold", page, "WeaponBtnResponse");
+		Scene.Click("UnLockGold", page, "WeaponBtnResponse");
 		Assert.True(wp.active && page.equip.activeSelf);
 		Assert.Equal(list[2], P.curSelectedMainGun);
 		Assert.Equal("" + wp.price * 0.2f, page.upgradePrice.text);
@@ -54,28 +52,28 @@ public class WeaponShopTests
 
 		for (int lv = 1; lv <= 5; lv++)
 		{
-			Click("Upgrade", page, "WeaponBtnResponse");
+			Scene.Click("Upgrade", page, "WeaponBtnResponse");
 			Assert.Equal(lv, wp.LV);
 			Assert.True(page.lvs[lv - 1].activeSelf);
 		}
 		Assert.Equal(coins -= 5 * (wp.price / 5), P.coins);
 		Assert.True(page.maxedLv.gameObject.activeSelf);
-		Click("Upgrade", page, "WeaponBtnResponse");
+		Scene.Click("Upgrade", page, "WeaponBtnResponse");
 		Assert.Equal(5, wp.LV);
 		Assert.Equal(GameStringR.maxedLevel, Message());
 		Assert.Equal(coins, P.coins);
 
 		int clips = wp.clips;
-		Click("ClipSprite", page, "WeaponBtnResponse");
+		Scene.Click("ClipSprite", page, "WeaponBtnResponse");
 		Assert.Equal(clips + 5, wp.clips);
 		Assert.Equal("" + wp.clips, page.clipSize.text);
 		Assert.Equal(coins - 5 * wp.clipPrice, P.coins);
 
-		Click("7SubGun", page, "WeaponBtnResponse");
+		Scene.Click("7SubGun", page, "WeaponBtnResponse");
 		GameR.weaponManager.GetWeapon(WeaponManagerR.subGunIndex[1]).setActive(true, false);
 		Scene.Click(page.wpParent.FindChild("Weapon1").gameObject);
 		Assert.True(page.equipBtn.activeSelf);
-		Click("Equip", page, "WeaponBtnResponse");
+		Scene.Click("Equip", page, "WeaponBtnResponse");
 		Assert.Equal(WeaponManagerR.subGunIndex[1], P.curSelectedSubGun);
 		Assert.Equal(list[2], P.curSelectedMainGun);
 		Assert.True(page.equip.activeSelf && !page.equipBtn.activeSelf);
@@ -87,11 +85,11 @@ public class WeaponShopTests
 	{
 		WeaponUI page = Weapons(100);
 		WeaponR wp = GameR.weaponManager.GetWeapon(0);
-		Click("UnLockGold", page, "WeaponBtnResponse");
+		Scene.Click("UnLockGold", page, "WeaponBtnResponse");
 		Assert.False(wp.active);
 		Assert.Equal(GameStringR.noCoins, Message());
 		int clips = wp.clips;
-		Click("ClipSprite", page, "WeaponBtnResponse");
+		Scene.Click("ClipSprite", page, "WeaponBtnResponse");
 		Assert.Equal(GameStringR.cantBuyBullet, Message());
 		Assert.Equal(clips, wp.clips);
 		Assert.Equal(100, P.coins);
@@ -113,7 +111,7 @@ public class WeaponShopTests
 		for (int time = 0; time < 2; time++)
 		{
 			int[] before = System.Array.ConvertAll(props, p => p.count);
-			Click("buy" + pack, ShopUI.shopUIScript, "ShopBtnResponse");
+			Scene.Click("buy" + pack, ShopUI.shopUIScript, "ShopBtnResponse");
 			for (int i = 0; i < props.Length; i++) Assert.Equal(before[i] + (time == 0 ? added[i] : 0), props[i].count);
 			Assert.Equal(5, P.coins);
 		}
@@ -144,7 +142,7 @@ public class WeaponShopTests
 		Assert.Equal(1000 - 17 * 10 - 3 * 14, P.coins);
 		Assert.Equal("" + (int)(700 * (1 - part)), page.needCoins.text);
 
-		Click("OK", page, "QUpgradeDefenseBtnResponse");
+		Scene.Click("OK", page, "QUpgradeDefenseBtnResponse");
 		Assert.False(page.upgradeUI.activeSelf);
 		Assert.Equal(part, P.deflevelUpgrade);
 		Assert.True(AttributeUI.attributeUIScript.attributeObj.activeSelf && !weapons.weaponObj.activeSelf);
