@@ -49,6 +49,7 @@ public class GameOverTests
 		Scene.Frames(Scene.Step);
 		Z.curSelectLevel = 1; Z.gkilledCount = 3; Z.zkilledCount = 2; Z.bkilledCount = 0; Z.headshots = 2;
 		GameManagerR.rewardCoins = 30;
+		P.setCoins(100);
 		P.shootCount = 10; P.shoothited = hits;
 		Armor.setCount(2, false);
 		GameR.propManager.getCurSelectedGloves().setCount(1, false);
@@ -73,6 +74,7 @@ public class GameOverTests
 		Assert.Equal(new[] { 1f, 0f }, new[] { P.mixedLevel, P.mixedLevelProcess }); // 5 + 2 * 1.5 kills >= 7
 		Scene.Frames(4);
 		Assert.Equal("30", Over.reward.text);
+		Assert.Equal(new[] { 130, 130 }, new[] { P.coins, PreviewLabs.PlayerPrefs.GetInt(PlayerR.PlayerRCoins, 0) }); // the reward paid, saved
 		Assert.Equal(new[] { 3, 3 }, new[] { Stars(), GameR.modeManager.getStars(1) });
 		Tap("AgainBottom");
 		Scene.Frames(Scene.Step);

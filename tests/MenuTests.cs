@@ -19,6 +19,7 @@ public class MenuTests
 		Menu.Load();
 		ModeUI mode = ModeUI.modeUIScript;
 		Assert.True(mode.modeUI.activeSelf);
+		Assert.Equal(GameState.MODE, GameR.gameState); // as it was before the menu loaded
 		Assert.True(mode.selecteds[(int)GameMode.ZombieMode].activeSelf);
 
 		Scene.Click("elitebtn", mode, "ModeBtnResponse");

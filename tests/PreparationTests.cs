@@ -54,7 +54,7 @@ public class PreparationTests
 		Assert.Equal(26, psc.gunItem.parent.childCount);
 		Assert.Equal(Gun(0).name, Label(Centre(1), "LabelName"));
 		Assert.Equal("an94", psc.gunSprite.spriteName);
-		Assert.Equal("22", Label(psc.natureNum[0], "Value"));
+		Assert.Equal(new[] { "22", "0.1" }, new[] { Label(psc.natureNum[0], "Value"), Label(psc.natureNum[1], "Value") });
 		Assert.Equal("" + Gun(0).price, Label(psc.buyButton.transform, "Label"));
 
 		Centre(4);
@@ -65,7 +65,7 @@ public class PreparationTests
 
 		Tap("UpSpriteJuji");
 		Scene.Frames(Scene.Step);
-		Assert.Equal(18, psc.gunItem.parent.childCount);
+		Assert.Equal(17, psc.gunItem.parent.childCount); // 16 snipers, each once
 		Assert.Equal(Gun(2).spriteName, psc.gunSprite.spriteName);
 		Tap("UpSpritejiqiang");
 		Scene.Frames(Scene.Step);
@@ -119,6 +119,7 @@ public class PreparationTests
 		Assert.Equal(100000 - 5 * (int)(Gun(3).price * 0.2f), Coins);
 		Assert.True(psc.stars[4].activeSelf);
 		Assert.True(main.FindChild("Star").FindChild("Star5").gameObject.activeSelf);
+		Assert.True(pre.mainLv.text == "LV.5" && pre.mainStars[4].activeSelf); // the carried gun's slot
 		Assert.False(psc.updateButton.activeSelf);
 		Assert.Equal(5, psc.upgradeEfParent.childCount);
 		Tap("UpdateBottom");

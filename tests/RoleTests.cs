@@ -87,6 +87,7 @@ public class RoleTests
 		Assert.Equal("830", CommonUI.commonUIScript.coins.text);
 		Assert.Equal(0f, up.defenseSlider.value);
 		Assert.Equal("1", up.leftDefenseV.text);
+		Assert.Equal(new[] { "700", "升级到2级还需要700金币" }, new[] { up.needCoins.text, up.upgradeToStillNeed.text });
 
 		Hold(5);
 		Scene.Frames(0.5f);

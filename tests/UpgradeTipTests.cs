@@ -67,6 +67,7 @@ public class UpgradeTipTests
 		Hold(tip, 7);
 		Assert.Equal(1, PlayerRManager.player.deflevel);
 		Assert.Equal(0, tip.defenseSlider.value);
+		Assert.Equal("700", tip.needCoins.text); // level 2's full cost
 		Assert.Equal(1000 - 17 * 500 / 50, PlayerRManager.player.coins);
 		Assert.Equal(GameStringR.upgradeSuccess.Replace("$", "1"), Message());
 
@@ -98,6 +99,7 @@ public class UpgradeTipTests
 		tip.defenseSlider.value = 0;
 		tip.ShowUpgradeTj(true);
 		Assert.Equal(0.24f, tip.defenseSlider.value, 3);
+		Assert.Equal(new[] { "380", "升级到1级还需要380金币" }, new[] { tip.needCoins.text, tip.nd.text }); // 500 * 0.76
 	}
 
 	// What the tip offers: the weapon while one is locked (Unlock needs its coins; buying the last one closes the

@@ -39,7 +39,7 @@ public class WeaponShopTests
 		WeaponR wp = GameR.weaponManager.GetWeapon(list[2]);
 		Assert.Equal(Color.green, item.GetComponent<UISprite>().color);
 		Assert.Equal(Color.white, page.wpParent.FindChild("Weapon0").GetComponent<UISprite>().color);
-		Assert.Equal(new[] { wp.name, "" + wp.attackPower, "" + wp.FRATES, "" + wp.RELOAD, "" + wp.bulletsPerClip, "" + wp.clips, "" + wp.price },
+		Assert.Equal(new[] { wp.name, "" + wp.attackPower, "" + wp.shootingInterval, "" + wp.RELOAD, "" + wp.bulletsPerClip, "" + wp.clips, "" + wp.price },
 			new[] { page.wpName.text, page.damage.text, page.fRate.text, page.reload.text, page.clipCapacity.text, page.clipSize.text, page.unlockPrice.text });
 		Assert.False(wp.active || page.equipBtn.activeSelf || page.equip.activeSelf);
 

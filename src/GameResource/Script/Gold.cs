@@ -16,6 +16,7 @@ public class Gold : MonoBehaviour
 	void Awake () 
 	{
 		goldScript = this;
+		this.preState = GameR.gameState;
 		ShowGold (false);
 	}
 

@@ -144,7 +144,7 @@ public class OverUI : MonoBehaviour {
 			levelObj.SetActive(true);
 			
 			PlayerR player = PlayerRManager.player;
-			player.setCoins(player.coins);
+			player.setCoins(player.coins + GameManagerR.rewardCoins);
 			level.text = "" + BFAndZombieModeManager.curSelectLevel;
 			if(GameR.gameManager.bWin){
 				float score = (float)player.shoothited/(float)player.shootCount;

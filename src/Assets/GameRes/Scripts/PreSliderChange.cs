@@ -286,6 +286,7 @@ public class PreSliderChange : MonoBehaviour {
 			}else{
 				if(Shop.Buy(1, (int)(playerWpR.price*0.2f))>0){
 					playerWpR.setLV(playerWpR.LV+1, false);
+					preScript.ShowMainAndSubGun();
 					ShowMainGun();
 					GameR.gameSoundRes.PlayUpgrade();
 					//instance effect

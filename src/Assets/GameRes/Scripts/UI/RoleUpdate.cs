@@ -63,6 +63,7 @@ public class RoleUpdate : MonoBehaviour {
 				ShowUpgrade2();
 				GameR.gameSoundRes.PlayUpgrade();
 				defenseSlider.value = 0;
+				perLevelNeedCoins = NumericalZombieModeManager.needCoinsUpgrade(PlayerRManager.player.deflevel+1);
 			}
 			upgradeToStillNeed.text = GameStringR.upgradeLevelNeedCoins.Replace("$", ""+(PlayerRManager.player.deflevel+1)).Replace("c", ""+((int)(perLevelNeedCoins*(1-defenseSlider.value))));
 			needCoins.text = ""+(int)(perLevelNeedCoins*(1-defenseSlider.value));

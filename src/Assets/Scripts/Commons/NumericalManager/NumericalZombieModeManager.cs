@@ -78,17 +78,7 @@ public class NumericalZombieModeManager
 	/// </summary>
 	public static int getZombieCount(int wave, ZMB zmb, int level)
 	{
-		int count;
-		if (zmb == ZMB.Boss)
-		{
-			count = 1 + level / 30;
-			if (count >= 2)
-			{
-				count = 2;
-			}
-			return count;
-		}
-		count = 2 + wave / 2 + level / 10;
+		int count = 2 + wave / 2 + level / 10;
 		if (count >= 5)
 		{
 			count = 5;

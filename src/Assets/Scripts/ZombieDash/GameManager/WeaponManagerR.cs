@@ -14,7 +14,7 @@ public class WeaponManagerR {
 	
 	//枪支类型
 	public static int[] wpGunIndex = new int[]{0,1,6,15,16,18,19,20,22};//手枪/冲锋枪索引
-	public static int[] wpSniperIndex = new int[]{2,3,4,5,7,8,9,10,11,12,13,14,17,21,23,24,17};//狙击枪
+	public static int[] wpSniperIndex = new int[]{2,3,4,5,7,8,9,10,11,12,13,14,17,21,23,24};//狙击枪
 	public static int[] wpHandgunIndex = new int[]{9,10};//手枪
 	public static int[] wpShotgunIndex = new int[]{17,18};//霰弹枪
 	public static int[] wpKnifeIndex=new int[]{55,45};
@@ -269,6 +269,7 @@ public void EquipKnifeWp() {
 				}else if(("FRATES").Equals(xnl.Name)) {
                     w.shootingInterval = float.Parse(xnl.InnerText);
                     float w12 = float.Parse(xnl.InnerText);
+                    w.setFRATES(w12);
                     Debug.Log(w12.ToString());
                     Debug.Log(w.shootingInterval.ToString());
 

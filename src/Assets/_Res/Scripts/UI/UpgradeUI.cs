@@ -66,6 +66,7 @@ public class UpgradeUI : MonoBehaviour {
 				ShowUpgrade2();
 				GameR.gameSoundRes.PlayUpgrade();
 				defenseSlider.value=0.0f;
+				ncs = NumericalZombieModeManager.needCoinsUpgrade(PlayerRManager.player.deflevel+1);
 			}
 			nd.text = GameStringR.upgradeLevelNeedCoins.Replace("$",string.Empty+(PlayerRManager.player.deflevel+1)).Replace("c",string.Empty+(int)(ncs*(1-defenseSlider.value)));
 			needCoins.text=string.Empty+(int)(ncs*(1-defenseSlider.value));
@@ -100,8 +101,8 @@ public class UpgradeUI : MonoBehaviour {
 		leftDefenseV.text=string.Empty+PlayerRManager.player.deflevel;
 		rightDefenseV.text=string.Empty+(PlayerRManager.player.deflevel+1);
 		int ncs = NumericalZombieModeManager.needCoinsUpgrade(PlayerRManager.player.deflevel+1);
-		needCoins.text=string.Empty+(int)(ncs*(1-defenseSlider.value));
 		defenseSlider.value=PlayerRManager.player.deflevelUpgrade;
+		needCoins.text=string.Empty+(int)(ncs*(1-defenseSlider.value));
 		nd.text = GameStringR.upgradeLevelNeedCoins.Replace("$",string.Empty+(PlayerRManager.player.deflevel+1)).Replace("c",string.Empty+(int)(ncs*(1-defenseSlider.value)));
 		tjUpgradeTo.text=GameStringR.tjUpgradeTo+GameR.modeManager.zombieModeLevel;
 	}
