@@ -100,6 +100,30 @@ public class PauseTests
 		Assert.Equal(0.6f, PreviewLabs.PlayerPrefs.GetFloat(GameR.sensitivityStr, 0), 3);
 	}
 
+	// A drag that starts on no button turns the view at the sensitivity the pause screen saves (0.35, then 0.7);
+	// paused, it does not.
+	[Fact]
+	public void ADragOnTheViewTurnsItAtTheSensitivityButNotWhilePaused()
+	{
+		Load();
+		GameR.sensitivityValue = 0.35f;
+		Transform cam = Camera.mainCamera.transform;
+		float y = cam.eulerAngles.y;
+		UICamera.fallThrough.SendMessage("OnDrag", new Vector2(20, 10));
+		Host.Frame(Scene.Step);
+		Assert.Equal(7f, Mathf.Repeat(cam.eulerAngles.y - y, 360), 3);
+		Assert.Equal(-3.5f, MoveR.camXAngle, 3); // up: a negative pitch
+
+		Scene.Click("Pause", PlayUI.playUIScript, "PlayBtnResponse");
+		y = cam.eulerAngles.y;
+		UICamera.fallThrough.SendMessage("OnDrag", new Vector2(20, 0));
+		Assert.Equal(y, cam.eulerAngles.y);
+		PauseUI.pauseUIScript.sensitivity.value = 0.6f;
+		Scene.Click("ContinueButton", PauseUI.pauseUIScript, "PauseBtnResponse");
+		UICamera.fallThrough.SendMessage("OnDrag", new Vector2(20, 0));
+		Assert.Equal(14f, Mathf.Repeat(cam.eulerAngles.y - y, 360), 3);
+	}
+
 	[Fact]
 	public void QuitClearsTheBattleAndLoadsTheMenuScene()
 	{

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIButton, EventDelegate, UIGrid, UIScrollView and UICenterOnChild.
+// Stand-in for NGUI's UIButton, EventDelegate, UIGrid, UIScrollView, UICenterOnChild and UICamera.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -17,6 +17,11 @@ public class EventDelegate {
 		}
 		Debug.Log("EventDelegate: " + target.GetType().Name + "." + methodName + " not found");
 	}
+}
+
+// The object that gets a touch that starts on no widget (its OnPress, OnDrag ...).
+public class UICamera : MonoBehaviour {
+	public static GameObject fallThrough;
 }
 
 public class UIButton : MonoBehaviour {
