@@ -145,6 +145,18 @@ public class MenuTests
 		Scene.Click("SwitchMode", common, "CommonBtnResponse");
 		Assert.False(MapUI.mapScript.mapUI.activeSelf);
 		Assert.Equal(GameState.MODE, GameR.gameState);
+
+		AESWComm.aeswComm.ShowAESWComm(true);
+		AESWComm.aeswComm.ShowCommBtn("2Shop");
+		Scene.Click("SwitchMode", common, "CommonBtnResponse");
+		Assert.False(ShopUI.shopUIScript.shopObj.activeSelf);
+		Assert.False(AESWComm.aeswComm.aeswCommObj.activeSelf);
+		Assert.Equal(GameState.MODE, GameR.gameState);
+
+		LevelUI.levelUIScript.ShowLevel(true);
+		Scene.Click("SwitchMode", common, "CommonBtnResponse");
+		Assert.False(LevelUI.levelUIScript.levelUI.activeSelf);
+		Assert.True(mode.modeUI.activeSelf);
 	}
 
 	[Fact]

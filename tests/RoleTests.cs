@@ -80,21 +80,23 @@ public class RoleTests
 		Assert.Equal("1", up.rightDefenseV.text);
 		Assert.Equal("500", up.needCoins.text);
 
-		Hold(17);
+		Hold(50);
+		Assert.Equal(0, PlayerRManager.player.deflevel);
+		Hold(1);
 		Assert.Equal(1, PlayerRManager.player.deflevel);
 		Assert.Equal("成功升级到1级.", ShowMessage.msg.msgLabel.text);
-		Assert.Equal(1000 - 17 * 10, PlayerRManager.player.coins);
-		Assert.Equal("830", CommonUI.commonUIScript.coins.text);
+		Assert.Equal(1000 - 51 * 10, PlayerRManager.player.coins);
+		Assert.Equal("490", CommonUI.commonUIScript.coins.text);
 		Assert.Equal(0f, up.defenseSlider.value);
 		Assert.Equal("1", up.leftDefenseV.text);
 		Assert.Equal(new[] { "700", "升级到2级还需要700金币" }, new[] { up.needCoins.text, up.upgradeToStillNeed.text });
 
 		Hold(5);
 		Scene.Frames(0.5f);
-		Assert.Equal(830 - 5 * 14, PlayerRManager.player.coins);
-		Assert.Equal(0.3f, up.defenseSlider.value, 3);
-		Assert.Equal("490", up.needCoins.text);
-		Assert.Equal("升级到2级还需要490金币", up.upgradeToStillNeed.text);
+		Assert.Equal(490 - 5 * 14, PlayerRManager.player.coins);
+		Assert.Equal(0.1f, up.defenseSlider.value, 3);
+		Assert.Equal("630", up.needCoins.text);
+		Assert.Equal("升级到2级还需要630金币", up.upgradeToStillNeed.text);
 
 		Scene.Click("XSprite", up, "RoleUpdateResponse");
 		Assert.False(up.updateObj.gameObject.activeSelf);
@@ -102,9 +104,9 @@ public class RoleTests
 		Assert.Equal(GameState.ROLE, GameR.gameState);
 		Assert.True(role.roleObj.gameObject.activeSelf);
 		Assert.Equal("1", role.defense.text);
-		Assert.Equal(0.3f, role.defenseSlider.value, 3);
+		Assert.Equal(0.1f, role.defenseSlider.value, 3);
 		Game.Restart();
-		Assert.Equal(0.3f, PlayerRManager.player.deflevelUpgrade, 3);
+		Assert.Equal(0.1f, PlayerRManager.player.deflevelUpgrade, 3);
 		Assert.Equal(1, PlayerRManager.player.deflevel);
 	}
 
@@ -115,8 +117,8 @@ public class RoleTests
 		PlayerRManager.player.setCoins(10);
 		Scene.Click("Plus", role, "RoleResponse");
 		Hold(15);
-		Assert.Equal(10, PlayerRManager.player.coins);
-		Assert.Equal(0f, RoleUpdate.updateScript.defenseSlider.value);
+		Assert.Equal(0, PlayerRManager.player.coins); // the last 10 still pay a step
+		Assert.Equal(0.02f, RoleUpdate.updateScript.defenseSlider.value, 3);
 		Assert.Equal(GameStringR.noCoins, ShowMessage.msg.msgLabel.text);
 		Assert.True(ShowMessage.msg.msgObj.activeSelf);
 		Assert.True(Gold.goldScript.goldObj.gameObject.activeSelf);

@@ -61,14 +61,14 @@ public class UpgradeTipTests
 		Assert.Equal(wp.name, tip.gunName.text);
 		Assert.Equal(wp.price + GameStringR.coins, tip.price.text);
 
-		Hold(tip, 10);
+		Hold(tip, 30);
 		Assert.Equal(0, PlayerRManager.player.deflevel);
 		Assert.Equal(0.6f, tip.defenseSlider.value, 3);
-		Hold(tip, 7);
+		Hold(tip, 21);
 		Assert.Equal(1, PlayerRManager.player.deflevel);
 		Assert.Equal(0, tip.defenseSlider.value);
 		Assert.Equal("700", tip.needCoins.text); // level 2's full cost
-		Assert.Equal(1000 - 17 * 500 / 50, PlayerRManager.player.coins);
+		Assert.Equal(1000 - 51 * 500 / 50, PlayerRManager.player.coins);
 		Assert.Equal(GameStringR.upgradeSuccess.Replace("$", "1"), Message());
 
 		PlayerRManager.player.setCoins(wp.price + 5);
@@ -92,14 +92,14 @@ public class UpgradeTipTests
 		Assert.Equal(GameStringR.noCoins, Message());
 		Assert.Equal(5, PlayerRManager.player.coins);
 		Assert.Equal(0, PlayerRManager.player.deflevel);
-		Assert.Equal(0.24f, tip.defenseSlider.value, 3);
+		Assert.Equal(0.08f, tip.defenseSlider.value, 3);
 		Click(tip, "OK");
 		Game.Restart();
-		Assert.Equal(0.24f, PlayerRManager.player.deflevelUpgrade, 3);
+		Assert.Equal(0.08f, PlayerRManager.player.deflevelUpgrade, 3);
 		tip.defenseSlider.value = 0;
 		tip.ShowUpgradeTj(true);
-		Assert.Equal(0.24f, tip.defenseSlider.value, 3);
-		Assert.Equal(new[] { "380", "升级到1级还需要380金币" }, new[] { tip.needCoins.text, tip.nd.text }); // 500 * 0.76
+		Assert.Equal(0.08f, tip.defenseSlider.value, 3);
+		Assert.Equal(new[] { "460", "升级到1级还需要460金币" }, new[] { tip.needCoins.text, tip.nd.text }); // 500 * 0.92
 	}
 
 	// What the tip offers: the weapon while one is locked (Unlock needs its coins; buying the last one closes the

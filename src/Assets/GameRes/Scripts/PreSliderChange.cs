@@ -291,8 +291,8 @@ public class PreSliderChange : MonoBehaviour {
 					GameR.gameSoundRes.PlayUpgrade();
 					//instance effect
 					Transform ef = Instantiate(GameEfResR.gameEfRes.upgradeEf) as Transform;
-					ef.localPosition = Vector3.zero;
 					ef.parent = upgradeEfParent;
+					ef.localPosition = Vector3.zero;
 					UpdateGunList();
 				}
 			}

@@ -68,7 +68,7 @@ public class GameManagerInterface  {
                 Debug.Log("PlayerRManager.player.data:" + PlayerRManager.player.data);
 				Debug.Log("session received");
 			}
-		}catch(Exception){}
+		}catch(Exception){ret = -1;}
 	}
 	public IEnumerator exchangeGood(string code,long gid,GameObject go,string method)
 	{

@@ -62,6 +62,10 @@ public class CommonUI : MonoBehaviour {
 				RecommandEquiped.recommandEquipedScript.ShowRecommandEquiped(false);
 				break;
 			case GameState.WEAPON:
+			case GameState.EQUIP:
+			case GameState.SHOP2:
+			case GameState.Attribute:
+				AESWComm.aeswComm.ShowAESWComm(false);//隐藏标签栏  
 				AttributeUI.attributeUIScript.ShowAttribute(false);//隐藏属性界面  
 				EquipUI.equipUIScript.ShowEquip(false);//隐藏装备界面  
 				ShopUI.shopUIScript.ShowShop(false);//隐藏商店界面  
@@ -70,6 +74,9 @@ public class CommonUI : MonoBehaviour {
 				
 			case GameState.MAP:
 				MapUI.mapScript.ShowMap(false);//隐藏地图界面     
+				break;
+			case GameState.LEVEL:
+				LevelUI.levelUIScript.ShowLevel(false);//隐藏关卡界面  
 				break;
 			}
 			ModeUI.modeUIScript.ShowMode(true);	    //显示模式界面 

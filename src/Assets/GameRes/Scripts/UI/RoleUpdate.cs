@@ -48,14 +48,14 @@ public class RoleUpdate : MonoBehaviour {
 			int useCoins = perLevelNeedCoins/50;
 			//3.how many I have now?
 			int nowCoins = PlayerRManager.player.coins - useCoins;
-			//4. if coin = 0, need to recharge
-			if(nowCoins <= 0){
+			//4. if coins are not enough, need to recharge
+			if(nowCoins < 0){
 				ShowMessage.msg.showMsg(GameStringR.noCoins);
 				Gold.goldScript.ShowGold(true);
 				return;
 			}
 			PlayerRManager.player.setCoins(nowCoins);
-			defenseSlider.value += 0.06f;
+			defenseSlider.value += 0.02f;
 			if(defenseSlider.value >= 1){
 				ShowMessage.msg.showMsg(GameStringR.upgradeSuccess.Replace("$",""+(PlayerRManager.player.deflevel+1)));
 				PlayerRManager.player.setDefLevel(PlayerRManager.player.deflevel+1);
@@ -99,6 +99,7 @@ public class RoleUpdate : MonoBehaviour {
 	public void RoleUpdateResponse(){
 		switch(BtnClick.btnName){
 		case "XSprite":
+			PlayerRManager.player.setLevelUpgrade(defenseSlider.value);
 			if(bFromClickStartBtn == true){
 				BtnClick.bPlayBtn = false;
 				GameSoundResR.gameSoundRes.PlayButtonClick();
@@ -109,7 +110,6 @@ public class RoleUpdate : MonoBehaviour {
 				Cover.coverScript.ShowCover(false);
 				ShowRoleUpdate(false);
 				if(preSta == GameState.ROLE){
-					PlayerRManager.player.setLevelUpgrade(defenseSlider.value);
 					Role.roleScript.ShowRole(true);
 				}else{
 					GameR.gameState = preSta;

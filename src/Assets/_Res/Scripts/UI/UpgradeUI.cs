@@ -51,13 +51,13 @@ public class UpgradeUI : MonoBehaviour {
 			Debug.Log("Upgrade Need Total Coins:"+ncs);			
 			int oneSecondNeedCoins = ncs/50;
 			int curCoins = PlayerRManager.player.coins-oneSecondNeedCoins;
-			if(curCoins<=0) {
+			if(curCoins<0) {
 				ShowMessage.msg.showMsg(GameStringR.noCoins);
 				return;
 			}
 			PlayerRManager.player.setCoins(curCoins);
 																			
-			defenseSlider.value+=0.06f;			
+			defenseSlider.value+=0.02f;			
 			if(defenseSlider.value>=1.0f) {				
 				ShowMessage.msg.showMsg(GameStringR.upgradeSuccess.Replace("$",string.Empty+(PlayerRManager.player.deflevel+1)));								
 				PlayerRManager.player.setDefLevel(PlayerRManager.player.deflevel+1);								
