@@ -150,7 +150,6 @@ public class MenuTests
 		AESWComm.aeswComm.ShowCommBtn("2Shop");
 		Scene.Click("SwitchMode", common, "CommonBtnResponse");
 		Assert.False(ShopUI.shopUIScript.shopObj.activeSelf);
-		Assert.False(AESWComm.aeswComm.aeswCommObj.activeSelf);
 		Assert.Equal(GameState.MODE, GameR.gameState);
 
 		LevelUI.levelUIScript.ShowLevel(true);

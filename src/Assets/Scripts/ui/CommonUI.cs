@@ -65,7 +65,6 @@ public class CommonUI : MonoBehaviour {
 			case GameState.EQUIP:
 			case GameState.SHOP2:
 			case GameState.Attribute:
-				AESWComm.aeswComm.ShowAESWComm(false);//隐藏标签栏  
 				AttributeUI.attributeUIScript.ShowAttribute(false);//隐藏属性界面  
 				EquipUI.equipUIScript.ShowEquip(false);//隐藏装备界面  
 				ShopUI.shopUIScript.ShowShop(false);//隐藏商店界面  
