@@ -130,7 +130,10 @@ public class FireTests
 		Assert.Equal(0, P.blood);
 		Assert.Equal(PlayerState.DIE, m.playerState);
 		Assert.Equal("0", ui.bloodLabel.text);
-		Scene.Frames(1.9f);
+		int shots = P.shootCount, bullets = W.bullets;
+		Fire(0.5f); // dead, he no longer shoots
+		Assert.Equal(new[] { shots, bullets }, new[] { P.shootCount, W.bullets });
+		Scene.Frames(1.4f);
 		Assert.False(GameR.gameManager.bGameOver);
 		Scene.Frames(0.2f);
 		Assert.True(GameR.gameManager.bGameOver && !GameR.gameManager.bWin);

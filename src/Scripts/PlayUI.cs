@@ -507,6 +507,7 @@ public class PlayUI : MonoBehaviour {
 			X.transform.parent.gameObject.SetActive(true);
 			X.text="X"+icombo;
 		}
+		CancelInvoke("HideCombo");
 		Invoke("HideCombo",6);
 	}
 	

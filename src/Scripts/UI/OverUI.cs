@@ -188,6 +188,7 @@ public class OverUI : MonoBehaviour {
 	   if(PlayerRManager.player.mixedLevelProcess >= 1f){
 	   		PlayerRManager.player.setMixedLevel(PlayerRManager.player.mixedLevel + 1);
 	   		PlayerRManager.player.mixedLevelProcess -= 1f;
+	   		djProccess.value = 0;
 	   }
 	   PlayerRManager.player.setMixedLevelProcess(PlayerRManager.player.mixedLevelProcess);
 	   djValue.text = "" + PlayerRManager.player.mixedLevel;
@@ -195,7 +196,9 @@ public class OverUI : MonoBehaviour {
 	   PlayUI.playUIScript.ShowPlay(false);
 	   StartCoroutine(UpdateDjProcess());
 	   endCoins = 0;
-	   StartCoroutine(UpdateCoinsProcess());
+	   if(GameManagerR.rewardCoins > 0){
+	   		StartCoroutine(UpdateCoinsProcess());
+	   }
 	}
 	
 	IEnumerator UpdateDjProcess(){

@@ -420,6 +420,10 @@ public class Gangster : RoleImp
 			{
 				gangsterSoundController.DeagleShoot();
 			}
+			else if(gtType==GType.GTM4)
+			{
+				gangsterSoundController.AK47ShootSound();
+			}
 			
 			return true;			
 		}

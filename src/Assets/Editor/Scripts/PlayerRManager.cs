@@ -225,7 +225,7 @@ public class PlayerRManager : MonoBehaviour
 			DoJump();
 		}
 
-		if (FireBtnClick.bPressedFireBtn && playerState != PlayerState.RUN) { // 开火
+		if (FireBtnClick.bPressedFireBtn && playerState != PlayerState.RUN && playerState != PlayerState.DIE) { // 开火
 
 			shoot();
 			PlayUI.playUIScript.updatePlayData();

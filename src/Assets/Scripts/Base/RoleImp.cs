@@ -500,7 +500,7 @@ public class RoleImp : MonoBehaviour
 
         Vector3 vec2 = transform.rotation.eulerAngles;
         vec1 = vec1 - vec2;
-        if (Mathf.Abs(vec1.y) > 0.1f)
+        if (Mathf.Abs(vec1.y) > 0.1f && Mathf.Abs(vec1.y) < 359.9f)
         {
             return false;
         }
@@ -524,11 +524,11 @@ public class RoleImp : MonoBehaviour
     {
         if (Random.Range(0, 10) < 5)
         {
-            destination = hidePoints[Random.Range(0, hidePoints.Length)].transform.position;
+            destination = hidePoints[Random.Range(1, hidePoints.Length)].transform.position;
         }
         else
         {
-            destination = rolePoints[Random.Range(0, rolePoints.Length)].transform.position;
+            destination = rolePoints[Random.Range(1, rolePoints.Length)].transform.position;
         }
     }
 

@@ -330,7 +330,7 @@ public class GameSoundResPlayR : MonoBehaviour
 
             return;
         }
-        if (!hitAudio.isPlaying)
+        if (!dieAudio.isPlaying)
         {
             dieAudio.clip = outStar;
             dieAudio.Play();

@@ -128,6 +128,7 @@ public void EquipKnifeWp() {
 			return;
 		}
 		for(int i=0;i<wpKnifeIndex.Length;i++) {
+			if(wpKnifeIndex[i]>=weapons.Count) continue;//武器列表里没有这把刀
 			WeaponR wr=(WeaponR)weapons[wpKnifeIndex[i]];
 			if(wr.active) {
 				PlayerRManager.player.setCurSelectedSubGun(wpKnifeIndex[i]);
