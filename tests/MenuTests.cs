@@ -126,7 +126,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void SwitchModeGoesBackToTheModeScreenFromTheWeaponMapAndRecommendedPages()
+	public void SwitchModeGoesBackToTheModeScreenFromTheTabPagesMapRecommendedAndLevelPages()
 	{
 		ModeUI mode = Mode();
 		CommonUI common = CommonUI.commonUIScript;
