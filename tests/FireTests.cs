@@ -47,7 +47,9 @@ public class FireTests
 		Assert.Equal("26/2", PlayUI.playUIScript.gunClip.text);
 		Assert.True(Clones("bloodOutEffectGreen") > 0);
 
-		Fire(0.1f, w[1].transform.FindChild("Body"));
+		Transform t = w[1].transform; // halfway to the player, before every other gangster (at 14 to 20): nothing stands between
+		t.position = new Vector3(t.position.x, t.position.y, t.position.z / 2);
+		Fire(0.1f, t.FindChild("Body"));
 		Assert.InRange(w[1].bloodSlider.value, 0.01f, 0.99f);
 		Assert.Equal(1, BFAndZombieModeManager.headshots);
 		Fire(0.2f);
