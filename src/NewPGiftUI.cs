@@ -79,9 +79,9 @@ public class NewPGiftUI : MonoBehaviour {
     {
         libaoObj.SetActive(false);
         PlayerRManager.player.setGift1(true);
-        GameR.weaponManager.GetWeapon(6).setActive(true, false);
-        GameR.weaponManager.EquipeGun(6);
-        PlayerRManager.player.setCurSelectedGun(6);
+        GameR.weaponManager.GetWeapon((int)GUNS.ak).setActive(true, false);
+        GameR.weaponManager.EquipeGun((int)GUNS.ak);
+        PlayerRManager.player.setCurSelectedGun((int)GUNS.ak);
         PlayerRManager.player.setCoins(PlayerRManager.player.coins + 150);
 
         PropR p = GameR.propManager.getGrenade(0);
@@ -109,7 +109,7 @@ public class NewPGiftUI : MonoBehaviour {
         else 
         {
             PlayUI.playUIScript.updatePlayData();
-            GameR.weaponManager.SwitchWeapon(6);
+            GameR.weaponManager.SwitchWeapon((int)GUNS.ak);
         }
     }
 }

@@ -95,7 +95,7 @@ public class PlayUI : MonoBehaviour {
 	void Update () {
 		SSColor3(medicalSS,GameR.propManager.getMedical().getCount());
 		SSColor2(eggSS,GameR.propManager.getDecoy().getCount());
-		if(PlayerRManager.player.curSelectedGun==25){
+		if(PlayerRManager.player.curSelectedGun==(int)GUNS.BOMB){
 			SSColor(gSS,GameR.propManager.getCurSelectedGrenades().getCount());
 		}else{
 			SSColor(clipSS,GameR.weaponManager.GetCurSelectWeapon().getClips());
@@ -193,7 +193,7 @@ public class PlayUI : MonoBehaviour {
 	public void updatePlayData(){
 		WeaponR weapon=GameR.weaponManager.GetCurSelectWeapon();
 		
-		if(GameR.weaponManager.getCurSelectedGun()==25){
+		if(GameR.weaponManager.getCurSelectedGun()==(int)GUNS.BOMB){
 			gunClip.text=""+0;
 		}else{
 			gunClip.text=""+weapon.bullets+"/"+weapon.clips;
@@ -281,7 +281,7 @@ public class PlayUI : MonoBehaviour {
 			
 			PlayerRManager.playerRManager.switchSightOrNo2();
 			
-			if(GameR.weaponManager.getCurSelectedGun()==25){
+			if(GameR.weaponManager.getCurSelectedGun()==(int)GUNS.BOMB){
 				if(GameR.modeManager.curMode==GameMode.SniperMode
 				||GameR.modeManager.curMode==GameMode.KnifeMode){
 					GameR.weaponManager.SwitchWeapon(GameR.weaponManager.getCurSelectedSubGun());
@@ -291,7 +291,7 @@ public class PlayUI : MonoBehaviour {
 			}else{
 				if(GameR.modeManager.curMode==GameMode.SniperMode
 				||GameR.modeManager.curMode==GameMode.KnifeMode){
-					GameR.weaponManager.SwitchWeapon(25);
+					GameR.weaponManager.SwitchWeapon((int)GUNS.BOMB);
 				}else{
 					if(GameR.weaponManager.isMainGunCurSelectGun()){
 						GameR.weaponManager.SwitchWeapon(PlayerRManager.player.curSelectedSubGun);
@@ -305,7 +305,7 @@ public class PlayUI : MonoBehaviour {
 			updatePlayData();
 			
 		}else if("Clips".Equals(btnName)){
-			if(GameR.weaponManager.getCurSelectedGun()!=25){
+			if(GameR.weaponManager.getCurSelectedGun()!=(int)GUNS.BOMB){
 				WeaponR weapon=GameR.weaponManager.GetCurSelectWeapon();
 				int price=weapon.getClipPrice();
 				int result=Shop.Buy(5,price)	;
@@ -508,7 +508,7 @@ public class PlayUI : MonoBehaviour {
 			X.text="X"+icombo;
 		}
 		CancelInvoke("HideCombo");
-		Invoke("HideCombo",6);
+		Invoke("HideCombo",BFAndZombieModeManager.COMBOTIME);
 	}
 	
 	public void HideCombo(){

@@ -637,7 +637,7 @@ public class PlayerRManager : MonoBehaviour
 			return false;
 		}
 
-		if (bReload || player.curSelectedGun == 25) { // 如果是雷的不进行换子弹
+		if (bReload || player.curSelectedGun == (int)GUNS.BOMB) { // 如果是雷的不进行换子弹
 
 			if (GameR.propManager.getCurSelectedGrenades ().getCount () <= 0) { // 如果当前雷为0不进行投出
 
@@ -778,7 +778,7 @@ public class PlayerRManager : MonoBehaviour
 
 		weapon.bullets --; // 减少子弹
 
-		if (player.curSelectedGun != 25) { // 不进行射击判断
+		if (player.curSelectedGun != (int)GUNS.BOMB) { // 不进行射击判断
 
 
 			if(!bSight)  {

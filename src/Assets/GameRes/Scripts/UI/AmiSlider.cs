@@ -15,7 +15,7 @@ public class AmiSlider : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if((int)GameR.gameState != 0){
+		if(GameR.gameState != GameState.GAMEPLAY){
 			return;
 		}
 		if(myValue != slider.value)

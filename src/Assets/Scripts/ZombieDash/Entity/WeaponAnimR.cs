@@ -33,7 +33,7 @@ public class WeaponAnimR : MonoBehaviour{
 	}
 	
 	public void shoot1() {
-		if(PlayerRManager.player.curSelectedGun==25) {
+		if(PlayerRManager.player.curSelectedGun==(int)GUNS.BOMB) {
 			PullinBomb();
 			return;
 		}
