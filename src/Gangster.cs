@@ -366,9 +366,7 @@ public class Gangster : RoleImp
 		{
 			starTime = 0;
 
-		int zi = Random.Range(0,10);
-		
-		if(zi<=3)
+		if(Random.Range(0,10)<=3)
 		{
 		    ChangeRoleState(RoleState.Hide);		
 		}
@@ -462,9 +460,7 @@ public class Gangster : RoleImp
 		{
 			starTime = 0;
 
-		int zi = Random.Range(0,10);
-		
-		if(zi<=3)
+		if(Random.Range(0,10)<=3)
 		{
 		    ChangeRoleState(RoleState.Hide);		
 		}
@@ -531,8 +527,7 @@ public class Gangster : RoleImp
 
 		if(roleState!=RoleState.Fighting)
 		{
-			int hunide = UnityEngine.Random.Range(0,10);
-			if(hunide<5)
+			if(UnityEngine.Random.Range(0,10)<5)
 			{
 				ChangeRoleState(RoleState.Fighting);
 			}

@@ -359,13 +359,9 @@ public class Main : MonoBehaviour
     private void ShowLevelInfor()
     {
         this.level.text = "" + BFAndZombieModeManager.curSelectLevel;
-        int killBoss = 0;
-        int killEnemy = 0;
-        int killGangsterBoss = 0;
-
-        killBoss = NumericalZombieModeManager.getEnemyCountBoss(BFAndZombieModeManager.curSelectLevel);
-        killGangsterBoss = NumericalZombieModeManager.getEnemyCountGangster(BFAndZombieModeManager.curSelectLevel);
-        killEnemy = NumericalZombieModeManager.getEnemyCountUnBoss(BFAndZombieModeManager.curSelectLevel);
+        int killBoss = NumericalZombieModeManager.getEnemyCountBoss(BFAndZombieModeManager.curSelectLevel);
+        int killGangsterBoss = NumericalZombieModeManager.getEnemyCountGangster(BFAndZombieModeManager.curSelectLevel);
+        int killEnemy = NumericalZombieModeManager.getEnemyCountUnBoss(BFAndZombieModeManager.curSelectLevel);
 
 		map.spriteName = GameR.mapManager.GetCurMap().spriteName;
 		mapName.text = GameR.mapManager.GetCurMap().name;

@@ -39,24 +39,21 @@ public class OverUI : MonoBehaviour {
 		go1 = Instantiate(stars[0])as GameObject;
 		go1.transform.parent = starsParent[0].transform;
 		go1.transform.localPosition = Vector3.zero;
-		Vector3 scale = new Vector3(1,1,1);
-		go1.transform.localScale = scale;
+		go1.transform.localScale = new Vector3(1,1,1);
 	}
 	public void star2(){
         GamePlayR.gameSoundResPlay.PlayOutStar();
 		go2 = Instantiate(stars[1])as GameObject;
 		go2.transform.parent = starsParent[1].transform;
 		go2.transform.localPosition = Vector3.zero;
-		Vector3 scale = new Vector3(1,1,1);
-		go2.transform.localScale = scale;
+		go2.transform.localScale = new Vector3(1,1,1);
 		}
 	public void star3(){
         GamePlayR.gameSoundResPlay.PlayOutStar();
 		go3 = Instantiate(stars[2])as GameObject;
 		go3.transform.parent = starsParent[2].transform;
 		go3.transform.localPosition = Vector3.zero;
-		Vector3 scale = new Vector3(1,1,1);
-		go3.transform.localScale = scale;
+		go3.transform.localScale = new Vector3(1,1,1);
 		}
 	/// <summary>
 	/// Update this instance.

@@ -136,11 +136,11 @@ public class MapUI : MonoBehaviour {
 		
 		m = GameR.mapManager.GetMapByIndex(mapIndex-1);
 		if(!m.active){
-			((Transform)unLockDesc.transform.parent).gameObject.SetActive(true);
+			unLockDesc.transform.parent.gameObject.SetActive(true);
 			unLockDesc.text = GameStringR.unlockDescStr.Replace("$",""+10*(mapIndex-1));
 			unlockOneMap.SetActive(true);
 		}else{
-			((Transform)unLockDesc.transform.parent).gameObject.SetActive(false);
+			unLockDesc.transform.parent.gameObject.SetActive(false);
 			
 			GameR.mapManager.SetCurMapIndex(mapIndex);
 			

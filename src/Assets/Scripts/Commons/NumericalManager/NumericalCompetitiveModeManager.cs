@@ -59,9 +59,7 @@ public class NumericalCompetitiveModeManager
     /// </summary>
     public static float getGangsterAKAtk(int level)
     {
-        float atk = 0;
-        atk = 6 + 3 * ((float)level + 0.2f * level) / 2 * 0.1f;
-        return atk;
+        return 6 + 3 * ((float)level + 0.2f * level) / 2 * 0.1f;
     }
 
     public static float getM4AttackTimeInterval()
@@ -76,9 +74,7 @@ public class NumericalCompetitiveModeManager
 
     public static float getGangsterHGAtk(int level)
     {
-        float atk = 0;
-        atk = 18 + 3 * ((float)level + 0.2f * level) / 2 * 0.1f;
-        return atk;
+        return 18 + 3 * ((float)level + 0.2f * level) / 2 * 0.1f;
     }
 
     /// <summary>
@@ -90,8 +86,7 @@ public class NumericalCompetitiveModeManager
         {
             level = 20;
         }
-        float hp = 0;
-        hp = 60 + 30 * ((float)level + 0.1f * level) / 1;
+        float hp = 60 + 30 * ((float)level + 0.1f * level) / 1;
         if (level >= 20)
         {
             hp = UnityEngine.Random.Range(0.8f * hp, 1.2f * hp);

@@ -282,18 +282,15 @@ public void EquipKnifeWp() {
 			weapons.Add(w);
 		}//大for
 		//把手榴弹加进去
-		WeaponR ww=new WeaponR();
-		weapons.Add((object)ww);
-		WeaponR www=new WeaponR();
-		weapons.Add((object)www);
-		WeaponR wwww=new WeaponR();
-		weapons.Add((object)wwww);		
+		weapons.Add(new WeaponR());
+		weapons.Add(new WeaponR());
+		weapons.Add(new WeaponR());		
 		//加载手榴弹武器完成
 	}
 	
 	public void SetWeaponsPref(GameObject[] wpo) {
 		for(int i=0;i<wpo.Length;i++) {
-			WeaponR wr=(WeaponR)GetWeapon(i);
+			WeaponR wr=GetWeapon(i);
 			wr.setPref(wpo[i]);
 		}
 	}

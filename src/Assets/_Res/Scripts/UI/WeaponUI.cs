@@ -115,8 +115,7 @@ public class WeaponUI : MonoBehaviour {
 					Transform ef = Instantiate(upgradeEf) as Transform;
 					ef.transform.parent = weaponObj.transform;
 					ef.transform.localPosition = Vector3.zero;
-					Vector3 v = new Vector3(1,1,1);
-					ef.transform.localScale = v;
+					ef.transform.localScale = new Vector3(1,1,1);
 					GameR.gameSoundRes.PlayUpgrade();
 				}
 			}
