@@ -7,8 +7,8 @@ public class PlayUI : MonoBehaviour {
 	private float preCameraFovSV;
 	private float eggStartCoolTime=-100;
 	private float eggCoolTime=60;
-	private float eggCoolTime2=0.017f;
-	private float gCoolTime2=0.1f;
+	private float eggCoolRate=0.017f;
+	private float gCoolRate=0.1f;
 	
 	public UILabel gunClip;
 	public UILabel medicalCount;	
@@ -105,7 +105,7 @@ public class PlayUI : MonoBehaviour {
 			if(!gCool.gameObject.active){
 				gCool.gameObject.SetActiveRecursively(true);
 			}
-			gCool.fillAmount=1-(Time.time-gStartCoolTime)*gCoolTime2;
+			gCool.fillAmount=1-(Time.time-gStartCoolTime)*gCoolRate;
 		}else{
 			if(gCool.gameObject.active){
 				gCool.gameObject.SetActiveRecursively(false);
@@ -117,7 +117,7 @@ public class PlayUI : MonoBehaviour {
 			if(!eggCool.gameObject.active){
 				eggCool.gameObject.SetActiveRecursively(true);
 			}
-			eggCool.fillAmount=1-(Time.time-eggStartCoolTime)*eggCoolTime2;
+			eggCool.fillAmount=1-(Time.time-eggStartCoolTime)*eggCoolRate;
 		}else{
 			if(eggCool.gameObject.active){
 				eggCool.gameObject.SetActiveRecursively(false);
@@ -458,8 +458,8 @@ public class PlayUI : MonoBehaviour {
 			
 			eggCoolTime=GameR.propManager.getDecoy().getPower();
 			gCoolTime=GameR.propManager.getCurSelectedGrenades().getPower();
-			eggCoolTime2=1/eggCoolTime;
-			gCoolTime2=1/gCoolTime;
+			eggCoolRate=1/eggCoolTime;
+			gCoolRate=1/gCoolTime;
 			
 			if(GameR.modeManager.curMode==GameMode.ZombieMode){
 				eggCool.transform.parent.gameObject.SetActive(true);

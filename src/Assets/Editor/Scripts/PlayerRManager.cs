@@ -193,23 +193,23 @@ public class PlayerRManager : MonoBehaviour
 		
 		}		
 
-		Transform player = null;
+		Transform movePoint = null;
 
 		if (playerMovePoints.Length <= 2) {
 
 			// 第0个坐标是父节点，第一个是中间的坐标
-			player = playerMovePoints[1];
+			movePoint = playerMovePoints[1];
 
 			PlayUI.playUIScript.ShowLeftRightMoveUI(false);
 
 		} else {
-			player = playerMovePoints[Random.Range(1, playerMovePoints.Length)]; // 玩家坐标，随机的七个点之一，边界
+			movePoint = playerMovePoints[Random.Range(1, playerMovePoints.Length)]; // 玩家坐标，随机的七个点之一，边界
 			
 			PlayUI.playUIScript.ShowLeftRightMoveUI(true);
 			
 		}
 		
-		Object.Instantiate(GamePlayR.gameRes.playerObj, player.position, player.rotation); // 实例化玩家对象
+		Object.Instantiate(GamePlayR.gameRes.playerObj, movePoint.position, movePoint.rotation); // 实例化玩家对象
 		
 	}
 	
@@ -810,27 +810,27 @@ public class PlayerRManager : MonoBehaviour
 				
 			}
 			
-			RaycastHit hit3 = new RaycastHit();
+			RaycastHit hit = new RaycastHit();
 			
-			if(Physics.Raycast(ray, out hit3, Mathf.Infinity, layerMask)) {
+			if(Physics.Raycast(ray, out hit, Mathf.Infinity, layerMask)) {
 				
-				if(hit3.collider.gameObject.tag == "GangsterHead"){
+				if(hit.collider.gameObject.tag == "GangsterHead"){
 
-					effectsManager.PlayBloodOutEffect(hit3.point);	
+					effectsManager.PlayBloodOutEffect(hit.point);	
 					
-					hit3.collider.gameObject.SendMessageUpwards("ApplyDamage", true);
+					hit.collider.gameObject.SendMessageUpwards("ApplyDamage", true);
 					
 					player.shoothited += 1;
-				}else if(hit3.collider.gameObject.tag ==  "GangsterBody"){
+				}else if(hit.collider.gameObject.tag ==  "GangsterBody"){
 
-					effectsManager.PlayBloodOutEffect(hit3.point);
-					hit3.collider.gameObject.SendMessageUpwards("ApplyDamage", false);
+					effectsManager.PlayBloodOutEffect(hit.point);
+					hit.collider.gameObject.SendMessageUpwards("ApplyDamage", false);
 					
 					player.shoothited += 1;
 					
 				}else{
 					
-					effectsManager.PlayHitWallEffect(hit3.point);
+					effectsManager.PlayHitWallEffect(hit.point);
 					
 				}
 				
@@ -898,10 +898,10 @@ public class PlayerRManager : MonoBehaviour
 
 		Transform go = GameObject.FindGameObjectWithTag ("TowardTo").transform;
 
-		GameObject prefab = Object.Instantiate (GamePlayR.gameRes.bombs[GameR.propManager.curSelectedGrenade], Camera.mainCamera.transform.position,
+		GameObject bomb = Object.Instantiate (GamePlayR.gameRes.bombs[GameR.propManager.curSelectedGrenade], Camera.mainCamera.transform.position,
 		                                        Quaternion.identity) as GameObject;
 
-		prefab.rigidbody.AddForce (Camera.mainCamera.transform.forward * 1500 + Camera.mainCamera.transform.up * 400);
+		bomb.rigidbody.AddForce (Camera.mainCamera.transform.forward * 1500 + Camera.mainCamera.transform.up * 400);
 
 	}
 

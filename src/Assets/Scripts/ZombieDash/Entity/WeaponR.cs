@@ -23,7 +23,7 @@ public class WeaponR : UnityEngine.Object {
 	public int rmb;//物件民币价格
 	public float shootingInterval;//射击间隔
 	public int bullets;//当前弹药数
-	private float attackPower2;//攻击力 随着枪支级别升级而增长
+	private float baseAttackPower;//攻击力 随着枪支级别升级而增长
 	public bool active;//是否激活
 	public int clips;//剩余弹药夹数
 	public GameObject pref;//游戏预设
@@ -34,8 +34,8 @@ public class WeaponR : UnityEngine.Object {
 	}
 	
 	public float attackPower{
-		get{return attackPower2+LV/5f*attackPower2;}
-		set{attackPower2=value;}
+		get{return baseAttackPower+LV/5f*baseAttackPower;}
+		set{baseAttackPower=value;}
 	}
 	
 	
@@ -201,9 +201,9 @@ public class WeaponR : UnityEngine.Object {
 	/// </summary>
 	public void initWeapon() {
 		bullets=PlayerPrefs.GetInt(WeaponBullet+name,0);
-		attackPower2=PlayerPrefs.GetFloat(WeaponAttackPower+name,0);
-		if(attackPower2<=0) {
-			attackPower2=initAttackPower;
+		baseAttackPower=PlayerPrefs.GetFloat(WeaponAttackPower+name,0);
+		if(baseAttackPower<=0) {
+			baseAttackPower=initAttackPower;
 		}
 		active=PlayerPrefs.GetBool(WeaponActive+name,false);
 		clips=PlayerPrefs.GetInt(WeaponClips+name,0);

@@ -77,35 +77,35 @@ public class WeaponManagerR {
 	/// The gun index.
 	/// </param>
 	public bool isJuji(int gunIndex) {
-		bool bracelet=false;
+		bool found=false;
 		for(int i=0;i<wpSniperIndex.Length;i++) {
 			if(gunIndex==wpSniperIndex[i]) {
-				bracelet=true;
+				found=true;
 			}
 		}
-		return bracelet;
+		return found;
 	}
 	
 	public bool isKnife(int gunIndex) {
-		bool bracelet=false;
+		bool found=false;
 		for(int i=0;i<wpKnifeIndex.Length;i++) {
 			if(gunIndex==wpKnifeIndex[i]) {
-				bracelet=true;
+				found=true;
 			}
 		}
-		return bracelet;
+		return found;
 	}
 	
 	//是否是狙击枪且是当前选中的枪
 	public bool isJujiCurSelectGun() {
-		bool bracelet=false;
+		bool found=false;
 		for(int i=0;i<wpSniperIndex.Length;i++) {
 			if(PlayerRManager.player.curSelectedGun==wpSniperIndex[i]) {
-				bracelet=true;
+				found=true;
 				
 			}
 		}
-		return bracelet;
+		return found;
 	}
 	
 	public void EquipSniperWp() {
@@ -163,25 +163,25 @@ public void EquipKnifeWp() {
 	
 	
 	public bool isMainGunCurSelectGun() {
-		bool bracelet=false;
+		bool found=false;
 		foreach(int gunIndex in mainGunIndex) {
 			if(PlayerRManager.player.curSelectedGun==gunIndex) {
-				bracelet=true;
+				found=true;
 			}
 		}
-		return bracelet;
+		return found;
 	}
 	
 	//检测该枪是否是主武器
 	public bool CheckBMainGun(int gunindex) {
-		bool bracelet=false;
+		bool found=false;
 		foreach(int index in mainGunIndex) {
 			if(index==gunindex) {
-				bracelet=true;
+				found=true;
 				break;
 			}
 		}
-		return bracelet;
+		return found;
 	}
 	
 	//切换武器
@@ -269,9 +269,9 @@ public void EquipKnifeWp() {
                     Debug.Log(xnl.InnerText);
 				}else if(("FRATES").Equals(xnl.Name)) {
                     w.shootingInterval = float.Parse(xnl.InnerText);
-                    float w12 = float.Parse(xnl.InnerText);
-                    w.setFRATES(w12);
-                    Debug.Log(w12.ToString());
+                    float frates = float.Parse(xnl.InnerText);
+                    w.setFRATES(frates);
+                    Debug.Log(frates.ToString());
                     Debug.Log(w.shootingInterval.ToString());
 
 				}else if(("RELOAD").Equals(xnl.Name)) {
