@@ -12,10 +12,10 @@ public class Gift2UI : MonoBehaviour
     public static Gift2UI giftUIScript;
     public GameObject[] liBaoObj;
 
-    private GUNS gift3_gun1 = GUNS.wa2000;
-    private GUNS gift3_gun2 = GUNS.awpaj;
-    private GUNS gift3_gun3 = GUNS.m4hero;
-    private GUNS gift3_gun4 = GUNS.m249;
+    private GUNS gift2_gun1 = GUNS.wa2000;
+    private GUNS gift2_gun2 = GUNS.awpaj;
+    private GUNS gift2_gun3 = GUNS.m4hero;
+    private GUNS gift2_gun4 = GUNS.m249;
 
     private bool bShowLiBao = true;
 
@@ -30,10 +30,10 @@ public class Gift2UI : MonoBehaviour
         if (bShowLiBao)
         {
             if ( (PlayerRManager.player.bGift2)
-                || GameR.weaponManager.GetWeapon((int)gift3_gun1).active
-                || GameR.weaponManager.GetWeapon((int)gift3_gun2).active
-                || GameR.weaponManager.GetWeapon((int)gift3_gun3).active
-                || GameR.weaponManager.GetWeapon((int)gift3_gun4).active)
+                || GameR.weaponManager.GetWeapon((int)gift2_gun1).active
+                || GameR.weaponManager.GetWeapon((int)gift2_gun2).active
+                || GameR.weaponManager.GetWeapon((int)gift2_gun3).active
+                || GameR.weaponManager.GetWeapon((int)gift2_gun4).active)
             {
                 for (int i = 0; i < liBaoObj.Length; i++)
                 {
@@ -51,10 +51,10 @@ public class Gift2UI : MonoBehaviour
         if (bShow)
         {
             if ((PlayerRManager.player.bGift2)
-                || GameR.weaponManager.GetWeapon((int)gift3_gun1).active
-                || GameR.weaponManager.GetWeapon((int)gift3_gun2).active
-                || GameR.weaponManager.GetWeapon((int)gift3_gun3).active
-                || GameR.weaponManager.GetWeapon((int)gift3_gun4).active)
+                || GameR.weaponManager.GetWeapon((int)gift2_gun1).active
+                || GameR.weaponManager.GetWeapon((int)gift2_gun2).active
+                || GameR.weaponManager.GetWeapon((int)gift2_gun3).active
+                || GameR.weaponManager.GetWeapon((int)gift2_gun4).active)
             {
                 return;
             }
@@ -92,15 +92,15 @@ public class Gift2UI : MonoBehaviour
     public void getGiftRet2()
     {
         PlayerRManager.player.setGift2(true);
-        GameR.weaponManager.GetWeapon((int)gift3_gun1).setActive(true, false);
-        GameR.weaponManager.GetWeapon((int)gift3_gun2).setActive(true, false);
-        GameR.weaponManager.GetWeapon((int)gift3_gun3).setActive(true, false);
-        GameR.weaponManager.GetWeapon((int)gift3_gun4).setActive(true, false);
+        GameR.weaponManager.GetWeapon((int)gift2_gun1).setActive(true, false);
+        GameR.weaponManager.GetWeapon((int)gift2_gun2).setActive(true, false);
+        GameR.weaponManager.GetWeapon((int)gift2_gun3).setActive(true, false);
+        GameR.weaponManager.GetWeapon((int)gift2_gun4).setActive(true, false);
 
-        GameR.weaponManager.EquipeGun((int)gift3_gun3);
-        GameR.weaponManager.EquipeGun((int)gift3_gun1);
-        GameR.weaponManager.EquipeGun((int)gift3_gun4);
-        GameR.weaponManager.EquipeGun((int)gift3_gun2);
+        GameR.weaponManager.EquipeGun((int)gift2_gun3);
+        GameR.weaponManager.EquipeGun((int)gift2_gun1);
+        GameR.weaponManager.EquipeGun((int)gift2_gun4);
+        GameR.weaponManager.EquipeGun((int)gift2_gun2);
 
         PlayerRManager.player.setCoins(PlayerRManager.player.coins + 1000);
 

@@ -80,26 +80,26 @@ public class Main : MonoBehaviour
 		this.LB.gameObject.SetActive (false);
 		this.LZ.gameObject.SetActive (false);
 
-		int obvioltyMap = BFAndZombieModeManager.curSelectLevel / 6;
+		int selectedMap = BFAndZombieModeManager.curSelectLevel / 6;
 		if (BFAndZombieModeManager.curSelectLevel % 6 > 0) 
 		{
-			obvioltyMap ++;
+			selectedMap ++;
 		}
 		for (int i = 0 ; i < mapCount ; i ++)
 		{
 			int index = i % 4 ;
-			Transform equiment = Instantiate(mapSprite[index],mapSprite[index].position,mapSprite[index].rotation) as Transform;
-			equiment.parent = mapSprite[index].parent;
-			equiment.localScale = mapSprite[index].localScale;
+			Transform mapObj = Instantiate(mapSprite[index],mapSprite[index].position,mapSprite[index].rotation) as Transform;
+			mapObj.parent = mapSprite[index].parent;
+			mapObj.localScale = mapSprite[index].localScale;
 
-			Vector3 pos = equiment.localPosition;
-			pos.x = - 800 * (obvioltyMap - i - 1);
-			equiment.localPosition = pos;
+			Vector3 pos = mapObj.localPosition;
+			pos.x = - 800 * (selectedMap - i - 1);
+			mapObj.localPosition = pos;
 			
-			equiment.name = string.Empty + i + "Map";
-			equiment.gameObject.SetActive(true);
+			mapObj.name = string.Empty + i + "Map";
+			mapObj.gameObject.SetActive(true);
 			
-			mapsArray.Add(equiment);
+			mapsArray.Add(mapObj);
 		}
 
 		this.ShowMapsInfo ();
@@ -110,11 +110,11 @@ public class Main : MonoBehaviour
 	{
 		for (int i = 0; i < mapsArray.Count; i ++)
 		{
-			Transform equiment = (Transform)mapsArray[i];
+			Transform mapObj = (Transform)mapsArray[i];
 			for (int j = 0; j < 6; j ++) 
 			{
 				int index = i * 6 + j + 1;
-				Transform levelObj = equiment.FindChild("Level" + (j + 1));
+				Transform levelObj = mapObj.FindChild("Level" + (j + 1));
 				bool bBoss = NumericalZombieModeManager.getEnemyCountBoss (index) > 0 ? true : false;
 				bool bGangsterBoss = NumericalZombieModeManager.getEnemyCountGangster (index) > 0 ? true : false;
 				Transform leveObject = null;
@@ -209,11 +209,11 @@ public class Main : MonoBehaviour
 	{
 		for (int i = 0; i < mapsArray.Count; i ++)
 		{
-			Transform equiment = (Transform)mapsArray[i];
+			Transform mapObj = (Transform)mapsArray[i];
 			for (int j = 0 ; j < 6 ; j ++)
 			{
 				int index = i * 6 + j + 1;
-				Transform levelObj = equiment.FindChild("Level"+(j+1));
+				Transform levelObj = mapObj.FindChild("Level"+(j+1));
 				Transform L = levelObj.FindChild("L");
 				bool bBoss  = NumericalZombieModeManager.getEnemyCountBoss( index ) > 0 ? true : false;
 				UILabel levelUILabel = L.FindChild("LevelNum").GetComponent<UILabel>();

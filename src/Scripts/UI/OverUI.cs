@@ -86,10 +86,10 @@ public class OverUI : MonoBehaviour {
 
 		}
 	}
-	private GUNS gift3_gun1 = GUNS.wa2000;
-	private GUNS gift3_gun2 = GUNS.awpaj;
-	private GUNS gift3_gun3 = GUNS.m4hero;
-	private GUNS gift3_gun4 = GUNS.m249;
+	private GUNS gift2_gun1 = GUNS.wa2000;
+	private GUNS gift2_gun2 = GUNS.awpaj;
+	private GUNS gift2_gun3 = GUNS.m4hero;
+	private GUNS gift2_gun4 = GUNS.m249;
 	
 	private void ShowQOver(){
 		foreach (UITweener tween in tweeners) {
@@ -111,10 +111,10 @@ public class OverUI : MonoBehaviour {
 			winObj.SetActive(false);
 			lostObj.SetActive(true);
 			if(!PlayerRManager.player.bGift2 
-			&& !GameR.weaponManager.GetWeapon((int)gift3_gun1).active
-			&& !GameR.weaponManager.GetWeapon((int)gift3_gun2).active
-			&& !GameR.weaponManager.GetWeapon((int)gift3_gun3).active
-			&& !GameR.weaponManager.GetWeapon((int)gift3_gun4).active){
+			&& !GameR.weaponManager.GetWeapon((int)gift2_gun1).active
+			&& !GameR.weaponManager.GetWeapon((int)gift2_gun2).active
+			&& !GameR.weaponManager.GetWeapon((int)gift2_gun3).active
+			&& !GameR.weaponManager.GetWeapon((int)gift2_gun4).active){
 				
 				overItem.SetActive(false);
 				gift.SetActive(true);
@@ -126,15 +126,15 @@ public class OverUI : MonoBehaviour {
 			GamePlayR.gameSoundResPlay.PlayLost();
 		}
 		
-		int num = 0;
+		int killCount = 0;
 		PlayerRManager.player.setSMode(BFAndZombieModeManager.gkilledCount,BFAndZombieModeManager.zkilledCount
 			,BFAndZombieModeManager.bkilledCount,BFAndZombieModeManager.headshots);
 		
 		switch(GameR.modeManager.curMode){
 
 		case GameMode.ZombieMode:
-			num = BFAndZombieModeManager.bkilledCount + BFAndZombieModeManager.zkilledCount + BFAndZombieModeManager.gkilledCount;
-			kills.text =""+ num;
+			killCount = BFAndZombieModeManager.bkilledCount + BFAndZombieModeManager.zkilledCount + BFAndZombieModeManager.gkilledCount;
+			kills.text =""+ killCount;
 			headShots.text =""+BFAndZombieModeManager.headshots;
 			time.text =""+(int)(Time.time - BFAndZombieModeManager.playTime);
 			reward.text = ""+GameManagerR.rewardCoins;
@@ -179,7 +179,7 @@ public class OverUI : MonoBehaviour {
 			break;
 		}
 		
-	   exp = NumericalExp.getExp(num, BFAndZombieModeManager.headshots, PlayerRManager.player.mixedLevel);
+	   exp = NumericalExp.getExp(killCount, BFAndZombieModeManager.headshots, PlayerRManager.player.mixedLevel);
 	   djProccess.value = PlayerRManager.player.mixedLevelProcess;
 	   PlayerRManager.player.mixedLevelProcess += exp;
 	   if(PlayerRManager.player.mixedLevelProcess >= 1f){
@@ -277,28 +277,28 @@ public class OverUI : MonoBehaviour {
 	
 	public void getGiftRet(){
 		PlayerRManager.player.setGift2(true);
-		GameR.weaponManager.GetWeapon((int)gift3_gun1).setActive(true,false);
-		GameR.weaponManager.GetWeapon((int)gift3_gun2).setActive(true,false);
-		GameR.weaponManager.GetWeapon((int)gift3_gun3).setActive(true,false);
-		GameR.weaponManager.GetWeapon((int)gift3_gun4).setActive(true,false);
+		GameR.weaponManager.GetWeapon((int)gift2_gun1).setActive(true,false);
+		GameR.weaponManager.GetWeapon((int)gift2_gun2).setActive(true,false);
+		GameR.weaponManager.GetWeapon((int)gift2_gun3).setActive(true,false);
+		GameR.weaponManager.GetWeapon((int)gift2_gun4).setActive(true,false);
 		
 				
-		GameR.weaponManager.EquipeGun((int)gift3_gun2);
-		GameR.weaponManager.EquipeGun((int)gift3_gun1);
-		GameR.weaponManager.EquipeGun((int)gift3_gun3);
-		GameR.weaponManager.EquipeGun((int)gift3_gun4);
+		GameR.weaponManager.EquipeGun((int)gift2_gun2);
+		GameR.weaponManager.EquipeGun((int)gift2_gun1);
+		GameR.weaponManager.EquipeGun((int)gift2_gun3);
+		GameR.weaponManager.EquipeGun((int)gift2_gun4);
 				
 		PlayerRManager.player.setCoins(PlayerRManager.player.coins + 1000);
-		PropR grenade = GameR.propManager.getGrenade(2);
-		grenade.setCount(grenade.count + 5,false);
+		PropR p = GameR.propManager.getGrenade(2);
+		p.setCount(p.count + 5,false);
 		GameR.propManager.setCurSelectedGrenade(2);
-		grenade = GameR.propManager.getGlove(2);
-		grenade.setCount(grenade.count + 5,false);
+		p = GameR.propManager.getGlove(2);
+		p.setCount(p.count + 5,false);
 		GameR.propManager.setCurSelectedGlove(2);
-		grenade = GameR.propManager.getMedical();
-		grenade.setCount(grenade.count + 5,false);
-		grenade = GameR.propManager.getDecoy();
-		grenade.setCount(grenade.count + 5,false);
+		p = GameR.propManager.getMedical();
+		p.setCount(p.count + 5,false);
+		p = GameR.propManager.getDecoy();
+		p.setCount(p.count + 5,false);
 		
 		ShowMessage.msg.showMsg(GameStringR.getGift2Success);
 		Invoke("RePlay",2f);

@@ -251,8 +251,8 @@ public class PreSliderChange : MonoBehaviour {
 				ShowMessage.msg.showMsg(GameStringR.cantBuyBullet);
 				return;
 			}
-			int allClipPrice = playerWpR.getClipPrice();
-			int actulyBuyVal = Shop.Buy(5, allClipPrice);
+			int clipPrice = playerWpR.getClipPrice();
+			int actulyBuyVal = Shop.Buy(5, clipPrice);
 			if(actulyBuyVal >0){
 				playerWpR.setClips(playerWpR.clips+actulyBuyVal, false);
 				ShowMainGun();

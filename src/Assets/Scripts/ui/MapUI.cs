@@ -24,7 +24,7 @@ public class MapUI : MonoBehaviour {
 	
 	
 	
-	private float a = 0.01f;
+	private float fillStep = 0.01f;
 
 	bool bPress;
 	
@@ -71,8 +71,8 @@ public class MapUI : MonoBehaviour {
 	
 	IEnumerator ShowSelectedMap(){
 		if(bChange){//切换地图   
-			map.fillAmount-=a;
-			a+=0.01f;
+			map.fillAmount-=fillStep;
+			fillStep+=0.01f;
 			if(map.fillAmount<0.02f){
 				map.spriteName = mapName;
 				bChange = false;
@@ -80,8 +80,8 @@ public class MapUI : MonoBehaviour {
 			}
 		}
 		if(bOpen){//到这一部分的时候     
-			map.fillAmount+=a;
-			a-=0.01f;
+			map.fillAmount+=fillStep;
+			fillStep-=0.01f;
 			if(map.fillAmount == 1f){
 				bOpen = false;
 				bPress = false;

@@ -49,8 +49,8 @@ public class UpgradeUI : MonoBehaviour {
 		if(Time.time-preTime>intervalTime) {
 			int ncs = NumericalZombieModeManager.needCoinsUpgrade(PlayerRManager.player.deflevel+1);
 			Debug.Log("Upgrade Need Total Coins:"+ncs);			
-			int oneSecondNeedCoins = ncs/50;
-			int curCoins = PlayerRManager.player.coins-oneSecondNeedCoins;
+			int useCoins = ncs/50;
+			int curCoins = PlayerRManager.player.coins-useCoins;
 			if(curCoins<0) {
 				ShowMessage.msg.showMsg(GameStringR.noCoins);
 				return;

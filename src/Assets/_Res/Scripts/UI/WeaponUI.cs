@@ -128,9 +128,9 @@ public class WeaponUI : MonoBehaviour {
 				return;	
 			}
 			int perPrice = wp.getClipPrice();
-			int crtDcrPrice = Shop.Buy(5,perPrice);
-			if(crtDcrPrice>0) {
-				wp.setClips(wp.clips+crtDcrPrice,false);
+			int boughtClips = Shop.Buy(5,perPrice);
+			if(boughtClips>0) {
+				wp.setClips(wp.clips+boughtClips,false);
 				
 				ShowWpProperties();
 				
