@@ -1,1 +1,2 @@
-namespace PureMVC.Core {} namespace PureMVC.Patterns {} namespace Uniwebview.Demo {} namespace DALDAREX {} namespace LotusFight {} namespace LotusFight.Data {}
+// PureMVC: Main.cs only `using`s two of its namespaces and uses nothing in them, so they stand here empty.
+namespace PureMVC.Core {} namespace PureMVC.Patterns {}

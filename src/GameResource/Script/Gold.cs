@@ -1,8 +1,4 @@
 using System;
-using DALDAREX;
-using Uniwebview.Demo;
-using LotusFight;
-using LotusFight.Data;
 using UnityEngine;
 
 //1.游戏主界面获得界面的UI界面

@@ -1,7 +1,3 @@
-using DALDAREX;
-using Uniwebview.Demo;
-using LotusFight.Data;
-
 public class Kefu : UnityEngine.MonoBehaviour
 {
     public static Kefu kefuScript;

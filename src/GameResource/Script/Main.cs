@@ -1,10 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
-using DALDAREX;
 using PureMVC.Core;
 using PureMVC.Patterns;
-using Uniwebview.Demo;
-using LotusFight;
 using UnityEngine;
 
 
