@@ -80,20 +80,20 @@ public class RoleTests
 		Assert.Equal("1", up.rightDefenseV.text);
 		Assert.Equal("500", up.needCoins.text);
 
-		Hold(50);
+		Hold(49);
 		Assert.Equal(0, PlayerRManager.player.deflevel);
 		Hold(1);
 		Assert.Equal(1, PlayerRManager.player.deflevel);
 		Assert.Equal("成功升级到1级.", ShowMessage.msg.msgLabel.text);
-		Assert.Equal(1000 - 51 * 10, PlayerRManager.player.coins);
-		Assert.Equal("490", CommonUI.commonUIScript.coins.text);
+		Assert.Equal(1000 - 50 * 10, PlayerRManager.player.coins);
+		Assert.Equal("500", CommonUI.commonUIScript.coins.text);
 		Assert.Equal(0f, up.defenseSlider.value);
 		Assert.Equal("1", up.leftDefenseV.text);
 		Assert.Equal(new[] { "700", "升级到2级还需要700金币" }, new[] { up.needCoins.text, up.upgradeToStillNeed.text });
 
 		Hold(5);
 		Scene.Frames(0.5f);
-		Assert.Equal(490 - 5 * 14, PlayerRManager.player.coins);
+		Assert.Equal(500 - 5 * 14, PlayerRManager.player.coins);
 		Assert.Equal(0.1f, up.defenseSlider.value, 3);
 		Assert.Equal("630", up.needCoins.text);
 		Assert.Equal("升级到2级还需要630金币", up.upgradeToStillNeed.text);

@@ -49,7 +49,7 @@ public class UpgradeTipTests
 	[Fact]
 	public void TheTipRaisesTheDefenseWhileHeldBuysTheWeaponAndCloses()
 	{
-		UpgradeTjUI tip = Open(GameMode.ZombieMode, GameState.WEAPON, 1000);
+		UpgradeTjUI tip = Open(GameMode.ZombieMode, GameState.WEAPON, 500); // the price shown
 		Assert.Equal(GameState.UPGRADETJ, GameR.gameState);
 		Assert.True(tip.upgradeTjUI.activeSelf && tip.upgradeObj.activeSelf && tip.tjObj.activeSelf);
 		Assert.Equal("0", tip.leftDefenseV.text);
@@ -64,11 +64,11 @@ public class UpgradeTipTests
 		Hold(tip, 30);
 		Assert.Equal(0, PlayerRManager.player.deflevel);
 		Assert.Equal(0.6f, tip.defenseSlider.value, 3);
-		Hold(tip, 21);
+		Hold(tip, 20);
 		Assert.Equal(1, PlayerRManager.player.deflevel);
 		Assert.Equal(0, tip.defenseSlider.value);
 		Assert.Equal("700", tip.needCoins.text); // level 2's full cost
-		Assert.Equal(1000 - 51 * 500 / 50, PlayerRManager.player.coins);
+		Assert.Equal(0, PlayerRManager.player.coins);
 		Assert.Equal(GameStringR.upgradeSuccess.Replace("$", "1"), Message());
 
 		PlayerRManager.player.setCoins(wp.price + 5);

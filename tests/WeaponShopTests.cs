@@ -132,14 +132,14 @@ public class WeaponShopTests
 		Assert.True(page.upgradeUI.activeSelf);
 		Assert.Equal(GameState.UPGRADEDEFENSE, GameR.gameState);
 		hold.SendMessage("OnPress", true);
-		for (int i = 0; i < 54; i++) Host.Frame(Scene.Step);
+		for (int i = 0; i < 53; i++) Host.Frame(Scene.Step);
 		hold.SendMessage("OnPress", false);
 		Host.Frame(Scene.Step);
 		Assert.Equal(1, P.deflevel);
 		Assert.Equal("2", page.rightDefenseV.text);
 		float part = page.defenseSlider.value;
 		Assert.Equal(0.06f, part, 3);
-		Assert.Equal(1000 - 51 * 10 - 3 * 14, P.coins);
+		Assert.Equal(1000 - 50 * 10 - 3 * 14, P.coins);
 		Assert.Equal("" + (int)(700 * (1 - part)), page.needCoins.text);
 
 		Scene.Click("OK", page, "QUpgradeDefenseBtnResponse");

@@ -56,7 +56,7 @@ public class RoleUpdate : MonoBehaviour {
 			}
 			PlayerRManager.player.setCoins(nowCoins);
 			defenseSlider.value += 0.02f;
-			if(defenseSlider.value >= 1){
+			if(defenseSlider.value >= 0.99f){ //50 steps of 0.02f add up to just under 1
 				ShowMessage.msg.showMsg(GameStringR.upgradeSuccess.Replace("$",""+(PlayerRManager.player.deflevel+1)));
 				PlayerRManager.player.setDefLevel(PlayerRManager.player.deflevel+1);
 				PlayerRManager.player.setLevelUpgrade(0);

@@ -85,7 +85,7 @@ public class UpgradeTjUI : MonoBehaviour {
 			PlayerRManager.player.setCoins(curCoins);
 																			
 			defenseSlider.value+=0.02f;			
-			if(defenseSlider.value>=1.0f) {				
+			if(defenseSlider.value>=0.99f) { //50 steps of 0.02f add up to just under 1
 				ShowMessage.msg.showMsg(GameStringR.upgradeSuccess.Replace("$",string.Empty+(PlayerRManager.player.deflevel+1)));								
 				PlayerRManager.player.setDefLevel(PlayerRManager.player.deflevel+1);								
 				PlayerRManager.player.setLevelUpgrade(0.0f);	
